@@ -86,6 +86,20 @@ namespace GLSharp
 		/// <summary>
 		/// AABBクラスの新しいインスタンスを初期化します。
 		/// </summary>
+		/// <param name="minX">最小値のx座標。</param>
+		/// <param name="minY">最小値のy座標。</param>
+		/// <param name="minZ">最小値のz座標。</param>
+		/// <param name="maxX">最大値のx座標。</param>
+		/// <param name="maxY">最大値のy座標。</param>
+		/// <param name="maxZ">最大値のz座標。</param>
+		public AABB( float minX, float minY, float minZ, float maxX, float maxY, float maxZ )
+		{
+			BuildVertexes( new float[]{ minX, minY, minZ }, new float[]{ maxX, maxY, maxZ } );
+		}
+
+		/// <summary>
+		/// AABBクラスの新しいインスタンスを初期化します。
+		/// </summary>
 		/// <param name="vertexes">頂点配列。</param>
 		public AABB( float[][] vertexes )
 		{

@@ -419,16 +419,16 @@ namespace GLSharp
 
                 // A zero-sized glBitmap moves the raster position without drawing, so the position
                 // can be shifted inside a display list.
-                GL.Bitmap(0, 0, 0, 0, x, y, null);
+                GL.Bitmap(0, 0, 0, 0, x, y, (byte[])null);
                 GL.DrawPixels(targetLength, targetHeight, pixelFormat, PixelType.UnsignedByte, targetBytes);
                 // Undoes the offset so the advance below starts from the pen position.
-                GL.Bitmap(0, 0, 0, 0, -x, -y, null);
+                GL.Bitmap(0, 0, 0, 0, -x, -y, (byte[])null);
             }
 
             // Control characters other than tab add no advance, so drawing them leaves the pen
             // where it was.
             if (!isControl)
-                GL.Bitmap(0, 0, 0, 0, glyphMetrics.cellIncX, glyphMetrics.cellIncY, null);
+                GL.Bitmap(0, 0, 0, 0, glyphMetrics.cellIncX, glyphMetrics.cellIncY, (byte[])null);
             displayList.EndList();
         }
 
@@ -440,7 +440,7 @@ namespace GLSharp
             // A line break draws from its metrics and never calls the display list.
             if (BreakLine)
             {
-                GL.Bitmap(0, 0, 0, 0, metrics.cellX, metrics.cellY, null);
+                GL.Bitmap(0, 0, 0, 0, metrics.cellX, metrics.cellY, (byte[])null);
                 return;
             }
             if (displayList != null)

@@ -43,7 +43,7 @@ namespace GLSharp
                 {
                     // Moves back by the width drawn on this line and down one line, so the next
                     // line starts at the column where the text began.
-                    GL.Bitmap(0, 0, 0, 0, -cellIncX, -g.CellHeight, null);
+                    GL.Bitmap(0, 0, 0, 0, -cellIncX, -g.CellHeight, (byte[])null);
                     cellIncX = 0f;
                     continue;
                 }

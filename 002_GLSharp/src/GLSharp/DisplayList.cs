@@ -129,7 +129,7 @@ namespace GLSharp
 			return name+", DisplayListNumber="+displayListNumber;
 		}
 		
-		public Boolean IsDisposed
+		public bool IsDisposed
 		{
 			get { return disposed; }
 		}
@@ -145,6 +145,6 @@ namespace GLSharp
 		public String name = "no name";
 		
 		private UInt32 displayListNumber;
-		private Boolean disposed;
+		private bool disposed;
 	}
 }

@@ -1287,6 +1287,26 @@ namespace GLSharp
 		}	// *** SaveAsMQOFile ***
 
 
+		private static void WriteMaterials(StreamWriter sw, List<Material> materials,
+			string saveFilePath, bool genTexImageFile)
+		{
+			// テクスチャ画像は、mqoファイルと同じフォルダに「mqoファイル名_番号.png」で保存する
+			// 同じテクスチャは同じ画像ファイルを指す
+			Dictionary<Texture2D, string> texturePath = new Dictionary<Texture2D, string>();
+			string dir = Path.GetDirectoryName(saveFilePath);
+			string baseName = Path.GetFileNameWithoutExtension(saveFilePath);
+
+			for (int i = 0; i < materials.Count; i++)
+			{
+				Texture2D tex = materials[i].texture;
+				if (genTexImageFile && tex != null && !texturePath.ContainsKey(tex))
+					texturePath.Add(tex, Path.Combine(dir, baseName + "_" + texturePath.Count + ".png"));
+
+				// 1行に1マテリアル。Material チャンクの行数はマテリアル数と一致する
+				WriteMaterial(sw, materials[i], materials[i].name, saveFilePath, genTexImageFile, texturePath);
+			}
+		}	// *** WriteMaterials ***
+
 		private static void WriteMaterial(StreamWriter sw, Material mat, string materialName,
 			string saveFilePath, bool genTexImageFile, Dictionary<Texture2D, string> texturePath)
 		{

@@ -84,7 +84,7 @@ namespace wallstat1
 			// Sorting puts equal values next to each other, so comparing each value with the
 			// previous one is enough to drop duplicates.
 			Array.Sort<double>(coords);
-			for (int j = 1; j < count; j++)
+			for (int j = 1; j <= count; j++)
 			{
 				if (j == 1)
 				{
@@ -109,7 +109,7 @@ namespace wallstat1
 				coords[count] = Math.Round(mw.f_y2[j], 3);
 			}
 			Array.Sort<double>(coords);
-			for (int j = 1; j < count; j++)
+			for (int j = 1; j <= count; j++)
 			{
 				if (j == 1)
 				{
@@ -137,10 +137,9 @@ namespace wallstat1
 			{
 				return;
 			}
-			// The XML declaration says Shift_JIS, but the writer uses the system ANSI code page.
-			// The two agree only when that code page is Shift_JIS, which matters because every tag
-			// name is Japanese.
-			StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName, false, Encoding.Default);
+			// The writer uses Shift_JIS, as the XML declaration says, which matters because every
+			// tag name is Japanese.
+			StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName, false, Encoding.GetEncoding("Shift_JIS"));
 			streamWriter.Write("<?xml version=\"1.0\" encoding=\"Shift_JIS\"?>\r\n<CADIF version=\"1.0\">");
 			streamWriter.WriteLine("<ファイル情報>\r\n<連携ファイルバージョン>7.0</連携ファイルバージョン>");
 			streamWriter.WriteLine("<CADシステム>");

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 namespace wallstat1
 {
-	public partial class WallModelForm : System.Windows.Forms.Form
+	public partial class mw : System.Windows.Forms.Form
 	{
 		/// <summary>
 		/// Redraws the whole bitmap for the current view_mode: 0 is the plan of view_floor, 1 is
@@ -12,7 +12,7 @@ namespace wallstat1
 		/// across and py0 - c*view_size up, because screen y grows downward. Example: px0 50,
 		/// view_size 100 and x 2.5 give pixel 300.
 		/// </summary>
-		private void model_show(){
+		public void model_show(){
 			if(pictureBox1.Image==null){
 				pictureBox1.Image = new System.Drawing.Bitmap(pictureBox1.Width,pictureBox1.Height);
 				p_w=pictureBox1.Width ;
@@ -760,6 +760,13 @@ namespace wallstat1
 			// to repaint.
 			g.Dispose ();
 			pictureBox1.Invalidate();
+		}
+
+		/// <summary>
+		/// 部材の中点から dx, dy ピクセルずらした位置に文字を書く（平面図）
+		/// </summary>
+		private void string_show(string s, double x1, double y1, double x2, double y2, float dx, float dy, Brush brush, Graphics g){
+			g.DrawString(s,fnt,brush,px0+(int)((x1+x2)/2.0*view_size)+dx,py0-(int)((y1+y2)/2.0*view_size)+dy);
 		}
 
 	}

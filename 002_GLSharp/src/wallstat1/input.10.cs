@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 
 namespace wallstat1 {
-	public class input {
+	public partial class input {
 
 		/// <summary>
 		/// 配列の初期化

@@ -10,11 +10,9 @@ namespace wallstat1
 
 
 
-	public class input
+	public partial class input
 	{
 
-		public static int SprOrg, EleOrg;
-		public static double[] d;
 
 		//Merge Spr file
 		public static void wall3(string wall_file)

@@ -5,15 +5,11 @@ using System.IO;
 
 namespace wallstat1
 {
-    public class input{
+    public partial class input{
         /// <summary>
         /// unit_number, fl, w and d are shared statics. Callers must allocate w and d with at least
         /// fl+1 entries before calling add_weight.
         /// </summary>
-        public static int unit_number;
-        public static int fl;
-        public static double[] w;
-        public static double[] d;
 
         /// <summary>
         /// Reads one panel per line as x1,y1,z1,x2,y2,z2,ParmID. For each line it adds 4 nodes and

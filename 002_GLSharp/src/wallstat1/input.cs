@@ -6,13 +6,12 @@ using System.Text;
 
 namespace wallstat1
 {
-    public class input
+    public partial class input
     {
         public static int SprOrg, EleOrg, unit_number, fl, column_eleinc, beam_eleinc,
                         brace_start, wall_start, floor_start, column_sprinc, beam_sprinc, fl_n;
         public static double module_x, module_y, start_x, start_y,
                             min_x, min_y,min_x1,min_y1,min_z, max_x, max_y, max_z;
-        public static double[] d;
        
         public input()
         {

@@ -41,18 +41,18 @@ namespace wallstat1
         private float[] mat_specular = new float[4] { 0f, 0f, 0f, 0f };
         private float[] mat_shininess = new float[1] { 50f };
         private float[] light_position = new float[4] { -5f, -5f, 10f, 0f };
-        private float[] mat_diffuse_line	=new float[4] { 0f, 0f, 0f, 0f };
+        private float[] mat_diffuse_line	=new float[4] { 0f, 0f, 0f, 1f };
         /// <summary>
         /// The cast applies to the numerator only, so this is float division: 206/256 ≈ 0.805.
         /// </summary>
-        private float[] mat_diffuse_gray	=new float[4] { (float)206/256, (float)206/256, (float)206/256, 0f };
+        private float[] mat_diffuse_gray	=new float[4] { (float)206/256, (float)206/256, (float)206/256, 1f };
         private float[] mat_diffuse_blue	=new float[4] { 0f, 0f, 1f, 0f };
         private float[] mat_diffuse_green	=new float[4] { 0f , 1f, 0f, 0f };
         private float[] mat_diffuse_yellow	=new float[4] { 1f, 1f, 0f, 0f};
         private float[] mat_diffuse_red		=new float[4] { 1f, 0f, 0f, 0f };
         private float[] mat_diffuse_orange	=new float[4] { 1f, (float)122/256, (float)25/256, 0f };
         private float[] mat_diffuse_broken	=new float[4] { 1f, 0.5f, 0.1f, 0.0f };
-        private float[] mat_diffuse			=new float[4] { (float)200/256, (float)164/256, (float)110/256, 0.0f };
+        private float[] mat_diffuse			=new float[4] { (float)200/256, (float)164/256, (float)110/256, 1f };
         private float[] mat_diffuse_trans	=new float[4] { (float)200/256, (float)164/256, (float)110/256, (float)0.30};
         private float[] mat_diffuse_trans2	=new float[4] { (float)200/256, (float)164/256, (float)110/256, 0.0f };
         /// <summary>
@@ -87,6 +87,12 @@ namespace wallstat1
         private double lx,mx,nx,ly,my,ny,lz,mz,nz,b,h;
         private Mesh quad;
         
+        public model_view()
+        {
+            cam = new Camera();
+            clearColor = new float[4] { 1f, 1f, 1f, 1f };
+            quad = new Mesh();
+        }
         //-----------------------------
         protected override void OnSetToRenderingControl(EventArgs e)
         {

@@ -11,12 +11,11 @@ namespace wallstat1
 	/// below is allocated at its fixed size when the class is first touched, and an index at or
 	/// past that size throws IndexOutOfRangeException rather than growing the array.
 	/// </summary>
-	public class mw:System.Windows.Forms.Form
+	public partial class mw:System.Windows.Forms.Form
 	{
 		//共通して使う変数
 
         //変数
-        public static Int32[] f;
 
         /// <summary>		
         /// メインフォーム

@@ -99,6 +99,7 @@ namespace wallstat1
         /// A single shared reference to this form.
         /// </summary>
         private static mw _mwInstance;
+        public static mw mwInstance { get { return _mwInstance; } set { _mwInstance = value; } }
 
         /// <summary>
         /// EleInc and SprInc are static, so every instance of this form shares the same counts.

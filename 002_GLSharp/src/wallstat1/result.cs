@@ -514,8 +514,8 @@ namespace wallstat1
                   mw.Mpz2_min[i] = double.Parse(stArray[75]);
 
                   // br1 and br2 are not in the file. Every spring gets 50000.
-                  mw.br1[i]=50000.0;
-                  mw.br2[i]=50000.0;
+                  mw.br1[i]=50000;
+                  mw.br2[i]=50000;
 
                }
 

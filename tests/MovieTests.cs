@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace wallstat1.Tests
+{
+	// tests/data/movie.trj: a one-storey box (4 columns, 4 beams) with one wall panel on its y = 0
+	// face, 5 steps. The top drifts by 0, 0.02, 0.05, 0, 0 rad; at step 5 the wall springs are broken.
+	public class MovieTests : IDisposable
+	{
+		static readonly string Data = Path.GetFullPath("../../../data/");
+		readonly bool[] flags = { on_off.Surface, on_off.Line, on_off.Panel, on_off.Plastic, on_off.Smooth, on_off.Wave };
+		readonly double d1 = on_off.d1, d2 = on_off.d2, theta = func.thetaC, phai = func.phaiC, near = func.nearZ, far = func.farZ, fov = func.fov;
+		readonly double[] cnt = (double[])func.cnt.Clone();
+		readonly List<Form> forms = new List<Form>();
+
+		public MovieTests()
+		{
+			// What mw's constructor and default.ini set before result is opened.
+			on_off.Surface = on_off.Line = on_off.Panel = on_off.Plastic = true;
+			on_off.Smooth = on_off.Wave = false;
+			on_off.d1 = 0.00833; on_off.d2 = 0.03833;
+			func.thetaC = -2.5; func.phaiC = 0.3; func.nearZ = 5; func.farZ = 100; func.fov = 40;
+			func.cnt = new double[] { 0, 0, 2.8 };
+		}
+
+		public void Dispose()
+		{
+			foreach (Form f in forms) f.Dispose();
+			on_off.Surface = flags[0]; on_off.Line = flags[1]; on_off.Panel = flags[2]; on_off.Plastic = flags[3]; on_off.Smooth = flags[4]; on_off.Wave = flags[5];
+			on_off.d1 = d1; on_off.d2 = d2;
+			func.thetaC = theta; func.phaiC = phai; func.nearZ = near; func.farZ = far; func.fov = fov; func.cnt = cnt;
+		}
+
+		static object Get(object o, string name) =>
+			o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+		static void Click(object form, string handler, EventArgs e = null) =>
+			form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, e ?? EventArgs.Empty });
+
+		// Runs `action`, giving each file dialog it opens the next of `files` and closing each
+		// message box; returns the messages shown.
+		static List<string> Answer(Action action, params string[] files)
+		{
+			var said = new List<string>();
+			var queue = new Queue<string>(files);
+			var t = new Timer { Interval = 100 };
+			t.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+				{
+					if (f.GetType().Name == "MessageBoxForm")
+					{
+						said.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+						f.Close();
+					}
+					else if (f.GetType().Name == "DialogForm")
+					{
+						f.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = queue.Dequeue();
+						f.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+					}
+				}
+			};
+			t.Start();
+			try { action(); } finally { t.Stop(); }
+			return said;
+		}
+
+		// Opens movie.trj in result and shows the movie as the user does; returns the Movie.
+		Movie Open()
+		{
+			var res = new result();
+			forms.Add(res);
+			Assert.Equal(new[] { "5ステップ読み込みました" }, Answer(() => Click(res, "button1_Click"), Data + "movie.trj"));
+			Click(res, "button3_Click");
+			var movie = (Movie)Get(res, "Movie");
+			forms.Add(movie);
+			Application.DoEvents();
+			return movie;
+		}
+
+		static Color[] Read(Bitmap b) =>
+			Enumerable.Range(0, b.Width * b.Height).Select(i => b.GetPixel(i % b.Width, i / b.Width)).ToArray();
+
+		// Timber colour (200,164,110) of the members, and the damage colours of the wall panel.
+		static bool Wood(Color c) => c.R > 40 && c.G > 0.7 * c.R && c.G < 0.9 * c.R && c.B > 0.4 * c.R && c.B < 0.7 * c.R;
+		static bool Yellow(Color c) => c.R > 30 && c.G > 0.85 * c.R && c.B < 0.15 * c.R;
+		static bool Orange(Color c) => c.R > 30 && c.G > 0.3 * c.R && c.G < 0.65 * c.R && c.B < 0.25 * c.R;
+		static bool Red(Color c) => c.R > 30 && c.G < 0.15 * c.R && c.B < 0.15 * c.R;
+
+		[Fact]
+		public void TrajectoryOpenedInResultIsDrawnInTheMovie()
+		{
+			Movie movie = Open();
+			string shot = Path.GetFullPath("snapshot.bmp");
+			File.Delete(shot);
+			Click(movie, "button4_Click");   // 画像保存
+			Color[] px;
+			using (var b = new Bitmap(shot)) px = Read(b);
+			File.Delete(shot);
+			// The frame in timber colour and the wall panel in the undamaged grey.
+			Assert.True(px.Count(Wood) > 300, "members drawn: " + px.Count(Wood));
+			Assert.True(px.Count(c => c.R == c.G && c.G == c.B && c.R > 20 && c.R < 200) > 300, "grey wall drawn");
+		}
+
+		[Fact]
+		public void WallColourFollowsShearAngleBandsAndKeepsTheWorstOverTheSliderRange()
+		{
+			Movie movie = Open();
+			var bar = (HScrollBar)Get(movie, "hScrollBar1");
+			var glsControl = (Control)Get(movie, "glsControl1");
+			Assert.Equal(1, bar.Minimum);
+			Assert.Equal(5, bar.Maximum);
+			var seen = new List<string>();
+			for (int j = bar.Minimum; j <= bar.Maximum; j++)
+			{
+				bar.Value = j;
+				Click(movie, "hScrollBar1_Scroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, j));
+				Color[] px;
+				using (var b = Movie.CaptureBufferAsBitmap(0, 0, glsControl.Width, glsControl.Height)) px = Read(b);
+				seen.Add((px.Count(Yellow) > 200 ? "Y" : "") + (px.Count(Orange) > 200 ? "O" : "") + (px.Count(Red) > 200 ? "R" : ""));
+			}
+			// 0 rad grey; 0.02 over d1 yellow; 0.05 over d2 orange; back to 0 stays orange; broken red.
+			Assert.Equal(new[] { "", "Y", "O", "O", "R" }, seen);
+		}
+
+		[Theory]
+		[InlineData("dataout10.csv", "1層 層間変形最大値[mm] X方向：重心 10.0  最大 12.0", "1層 層間変形最大値[mm] Y方向：重心 2.0  最大 3.0",
+			"2層 層間変形最大値[mm] X方向：重心 6.0  最大 7.0", "2層 層間変形最大値[mm] Y方向：重心 10.0  最大 20.0")]
+		[InlineData("dataout15.csv", "1層 層間変形最大値[mm] X方向：重心 5.0  最大 6.0", "1層 層間変形最大値[mm] Y方向：重心 3.0  最大 4.0",
+			"2層 層間変形最大値[mm] X方向：重心 10.0  最大 11.0", "2層 層間変形最大値[mm] Y方向：重心 1.5  最大 2.0")]
+		public void DriftSummaryReadsEachStoreyFromDataout(string file, string x1, string y1, string x2, string y2)
+		{
+			var movie = new Movie();
+			forms.Add(movie);
+			var said = Answer(() => Click(movie, "button1_Click"), Data + file);   // 変形量
+			Assert.Equal(new[] { x1, y1, x2, y2 }, said.Single().Split(new[] { "\n\r" }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(4));
+		}
+	}
+}
