@@ -11,12 +11,14 @@ namespace wallstat1.Tests
 	{
 		static readonly string[] made = { "frame1.csv", "wall1.csv", "wall2.csv", "brace1.csv", "test.mod", "weight.csv" };
 		readonly string parm = File.ReadAllText("parm.csv");
+		readonly DateTime parmTime = File.GetLastWriteTimeUtc("parm.csv");   // kept so that the build still refreshes the copy
 		readonly int floors = mw.floor_number, fInc = mw.f_Inc, wInc = mw.w_Inc, w2Inc = mw.w2_Inc, bInc = mw.b_Inc;
 		readonly double[] levels = (double[])mw.w_floor.Clone(), weights = (double[])mw.w_weight.Clone();
 
 		public void Dispose()
 		{
 			File.WriteAllText("parm.csv", parm);
+			File.SetLastWriteTimeUtc("parm.csv", parmTime);
 			foreach (string f in made) File.Delete(f);
 			mw.CEDXM_filename = ""; CEDXM.connect_N = 0; mw.EleInc = mw.SprInc = 0;
 			mw.floor_number = floors; mw.f_Inc = fInc; mw.w_Inc = wInc; mw.w2_Inc = w2Inc; mw.b_Inc = bInc;
@@ -105,22 +107,22 @@ namespace wallstat1.Tests
 		public void WallAndBraceEndsTakeTheNodesNearTheirCorners()
 		{
 			input.init_array(10, 10);
-			double[,] n = { { 0, 0, 0.1 }, { 3.64, 0, 2.8 }, { 3.64, 0, 0.1 }, { 0, 0, 2.8 }, { 0, 0, 0.25 }, { 0, 0, 0 }, { 3.64, 0, 2.9 } };
+			double[,] n = { { 0, 0, 0 }, { 3.64, 0, 2.9 }, { 0, 0, 0.1 }, { 3.64, 0, 2.8 }, { 3.64, 0, 0.1 }, { 0, 0, 2.8 }, { 0, 0, 0.25 } };
 			for (int i = 0; i < 7; i++) { mw.x[i + 1] = n[i, 0]; mw.y[i + 1] = n[i, 1]; mw.z[i + 1] = n[i, 2]; }
 			mw.EleInc = 7; mw.SprInc = 0;
 			string f = Path.GetTempFileName();
 			try
 			{
 				File.WriteAllText(f, "0,0,0,3.64,0,2.9,525\r\n");
-				input.wall(f);   // node 5 lies 0.25 above the bottom: too far
+				input.wall(f);   // node 7 lies 0.25 above the bottom: too far
 				input.brace(f);
 			}
 			finally { File.Delete(f); }
 			Assert.Equal(6, mw.SprInc);
-			int[,] ends = { { 1, 3 }, { 2, 4 }, { 1, 2 }, { 3, 4 }, { 1, 2 }, { 6, 7 } };  // bottom, top, two diagonals; brace near and exact
+			int[,] ends = { { 3, 5 }, { 4, 6 }, { 3, 4 }, { 5, 6 }, { 3, 4 }, { 1, 2 } };  // bottom, top, two diagonals; brace near and exact
 			for (int s = 1; s <= 6; s++) Assert.Equal(new[] { ends[s - 1, 0], ends[s - 1, 1] }, new[] { mw.S_i[s], mw.S_j[s] });
 			Assert.Equal(new[] { 5, 5, 5, 5, 6, 7 }, mw.typ.Skip(1).Take(6));
-			Assert.Equal(702, mw.ParmID[6]);
+			Assert.Equal(625, mw.ParmID[6]);   // the exact pair takes ParmID + 100
 		}
 
 		[Fact]

@@ -14,6 +14,7 @@ namespace wallstat1.Tests
 		readonly double module = mw.module;
 		readonly double[] levels = (double[])mw.w_floor.Clone(), weights = (double[])mw.w_weight.Clone();
 		readonly mw instance = mw.mwInstance;
+		readonly bool ini = File.Exists(Path.Combine(Dir, "default.ini"));
 		mw form;
 
 		public void Dispose()
@@ -27,6 +28,7 @@ namespace wallstat1.Tests
 			Array.Copy(levels, mw.w_floor, levels.Length);
 			Array.Copy(weights, mw.w_weight, weights.Length);
 			mw.mwInstance = instance;
+			if (!ini) File.Delete(Path.Combine(Dir, "default.ini")); // the constructor creates it
 		}
 
 		// Runs `action`, closing any message box it opens; returns the texts shown.

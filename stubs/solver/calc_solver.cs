@@ -23,7 +23,8 @@ using System.Linq;
 static class CalcSolver
 {
     const double G = 9.80665;
-    static string exeDir = AppDomain.CurrentDomain.BaseDirectory;
+    // the program starts us as StartupPath + "\\calc_1.exe", so the folder is cut at either slash
+    static string exeDir = Path.GetDirectoryName(Environment.GetCommandLineArgs()[0].Replace('\\', '/'));
 
     static string Find(string name)
     {

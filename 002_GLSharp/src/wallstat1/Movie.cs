@@ -18,8 +18,8 @@ namespace wallstat1
     {
 
         public static bool Measure = false; 
-        public static int w_width = 640;
-        public static int w_height = 480;
+        public static int w_width = 1024;
+        public static int w_height = 768;
 
 
         on_off on_off = new on_off();
@@ -418,7 +418,7 @@ namespace wallstat1
             // Movie
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1178, 826);
             this.Controls.Add(this.button7);
             this.Controls.Add(this.button2);

@@ -31,6 +31,7 @@ namespace wallstat1
 			}
 			Button button1 = new Button();
 			button1.Text = "設定";
+			button1.Size = new Size(75, 26);
 			button1.Location = new Point(335, 105);
 			button1.Click += new EventHandler(button1_Click);
 			this.Controls.Add(button1);

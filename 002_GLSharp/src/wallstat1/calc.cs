@@ -515,9 +515,9 @@ namespace wallstat1
                         // This search starts from d = 1000 again, so it needs a node within the
                         // same range. di is a field, so if nothing matches it keeps its earlier
                         // value.
-                        if ((mw.x[k] - mw.Gx[f]) * (mw.x[k] - mw.Gx[f]) + (mw.y[k] - mw.Gy[f]) * (mw.y[k] - mw.Gy[f]) + (mw.y[k] - mw.Gy[f]) * (mw.y[k] - mw.Gy[f]) < d)
+                        if ((mw.x[k] - mw.Gx[f]) * (mw.x[k] - mw.Gx[f]) + (mw.y[k] - mw.Gy[f]) * (mw.y[k] - mw.Gy[f]) + (mw.z[k] - mw.w_floor[f]) * (mw.z[k] - mw.w_floor[f]) < d)
                         {
-                            d = (mw.x[k] - mw.Gx[f]) * (mw.x[k] - mw.Gx[f]) + (mw.y[k] - mw.Gy[f]) * (mw.y[k] - mw.Gy[f]) + (mw.y[k] - mw.Gy[f]) * (mw.y[k] - mw.Gy[f]);
+                            d = (mw.x[k] - mw.Gx[f]) * (mw.x[k] - mw.Gx[f]) + (mw.y[k] - mw.Gy[f]) * (mw.y[k] - mw.Gy[f]) + (mw.z[k] - mw.w_floor[f]) * (mw.z[k] - mw.w_floor[f]);
                             di = k;
                         }
                     }
@@ -929,7 +929,7 @@ namespace wallstat1
                 return;
             }
             StreamWriter sw_load = new StreamWriter(Application.StartupPath + "\\load.csv", false, Encoding.Default);
-            if (direction.SelectedIndex == 0)
+            if (push_direction.SelectedIndex == 0)
             {
                 // The trial push writes a uniform push at the rate from speed, with no ai.csv.
                 sw_load.Write("3, 0, 0, 0, {0}\r\n", double.Parse(speed.Text));

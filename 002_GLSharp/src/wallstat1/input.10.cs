@@ -190,6 +190,7 @@ namespace wallstat1 {
 			mw.f_Inc  = 0;
 			mw.w_Inc  = 0;
 			mw.w2_Inc = 0;
+			mw.w3_Inc = 0;
 			mw.b_Inc  = 0;
 			mw.d_Inc  = 0;
 			mw.bx_N   = 0;

@@ -49,9 +49,9 @@ namespace wallstat1
         private float[] mat_diffuse_blue	=new float[4] { 0f, 0f, 1f, 0f };
         private float[] mat_diffuse_green	=new float[4] { 0f , 1f, 0f, 0f };
         private float[] mat_diffuse_yellow	=new float[4] { 1f, 1f, 0f, 0f};
-        private float[] mat_diffuse_red		=new float[4] { 1f, 0f, 0f, 0f };
+        private float[] mat_diffuse_red		=new float[4] { 1f, 0f, 0f, 1f };
         private float[] mat_diffuse_orange	=new float[4] { 1f, (float)122/256, (float)25/256, 0f };
-        private float[] mat_diffuse_broken	=new float[4] { 1f, 0.5f, 0.1f, 0.0f };
+        private float[] mat_diffuse_broken	=new float[4] { 1f, 0.5f, 0.1f, 1f };
         private float[] mat_diffuse			=new float[4] { (float)200/256, (float)164/256, (float)110/256, 1f };
         private float[] mat_diffuse_trans	=new float[4] { (float)200/256, (float)164/256, (float)110/256, (float)0.30};
         private float[] mat_diffuse_trans2	=new float[4] { (float)200/256, (float)164/256, (float)110/256, 0.0f };

@@ -13,7 +13,7 @@ namespace wallstat1
 			material_trans, Roof, Wave, Disp, Smooth, Relative, Initialpos, Broken, Angle, SprNo, EleNo;
 		public static double multi, multi2, multi3 = 1, d1, d2;
 		public static double trans = 1; // 壁の色の不透明度
-		public static float light_x = 1, light_y = 1, light_z = 1;
+		public static float light_x = -5, light_y = -5, light_z = 10; // model_viewのlight_positionと同じ向き
 		public static int mesh_x = 30, mesh_y = 30; // 30×30は建物に合わせた地面
 
 		private int checks, numbers; // 並べたチェックボックス、数値欄の数

@@ -51,6 +51,7 @@ namespace wallstat1
 			}
 			Button button1 = new Button();
 			button1.Text = "設定";
+			button1.Size = new Size(75, 26);
 			button1.Location = new Point(475, 395);
 			button1.Click += new EventHandler(button1_Click);
 			this.Controls.AddRange(new Control[] { grid_floor, cB_detail, grid_area, button1 });
