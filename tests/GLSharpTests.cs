@@ -136,13 +136,16 @@ namespace GLSharp.Tests
 			GLSControl gl = Show();
 			var dictionary = new BitmapGlyphDictionary(gl.Context.HDC);
 			var font = new BitmapGlyphFont(new Font("Times New Roman", 20), AntiAliasFormat.None, Color.Black);
-			var label = new BitmapTextLabel("1\n234", font, TextLayout.Center, 0, 0, dictionary);
+			var label = new BitmapTextLabel("y\n234", font, TextLayout.Center, 0, 0, dictionary);
 
 			float w1 = label.CharList[0].OriginalMetrics.cellX;
 			float w234 = label.CharList.Skip(2).Sum(g => g.OriginalMetrics.cellX);
 			Assert.Equal(2, label.LineMetrics.Count);
 			Assert.Equal(w234, label.TextMetrics.cellX, 3);
 			Assert.Equal((w234 - w1) / 2, label.FirstCharPosition[0], 3);
+			// The first baseline sits a line height above the last, plus the descent of the y.
+			Metrics y = label.CharList[0].OriginalMetrics;
+			Assert.Equal(label.CharList[0].CellHeight + y.blackBoxY - y.originY, label.FirstCharPosition[1], 3);
 
 			GL.ClearColor(1f, 1f, 1f, 1f);
 			GL.Clear(ClearBufferMask.ColorBufferBit);
@@ -192,7 +195,7 @@ namespace GLSharp.Tests
 			Assert.Equal(new float[] { -2, -1, 0 }, all.min);
 			Assert.Equal(new float[] { 6, 6, 6 }, all.max);
 			Assert.Equal(8f, all.width);
-			AABB flat = new AABB(new[] { ab, null, cd });
+			AABB flat = new AABB(new[] { a, null, b, cd });
 			Assert.Equal(all.min, flat.min);
 			Assert.Equal(all.max, flat.max);
 
@@ -201,6 +204,8 @@ namespace GLSharp.Tests
 			AABB moved = all.GenVertexesTransformed(shift);
 			Assert.Equal(8f, moved.min[0]);
 			Assert.Equal(10f, moved.innerAABB[0].min[0]);
+			ab.TransformVertexes(shift);
+			Assert.Equal(10f, ab.innerAABB[1].min[0] - b.min[0]);
 			Assert.Equal(new float[] { 0, 0, 0 }, a.min);
 			Assert.Equal(new float[] { -2, -1, 0 }, all.min);
 			Assert.Equal(0f, all.innerAABB[0].vertexes[0][0]);
@@ -231,7 +236,7 @@ namespace GLSharp.Tests
 
 			double[] shift = { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, -3, 1 };
 			frustum.TransFormVertexes(shift);
-			Near(new double[] { 20, 10, 7 }, frustum.vertexes[6]);
+			Near(new double[] { 20, -10, 7 }, frustum.vertexes[7]);
 			Near(new double[] { -2, -1, -2 }, frustum.vertexes[0]);
 		}
 	}

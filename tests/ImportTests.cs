@@ -12,6 +12,7 @@ namespace wallstat1.Tests
 		static readonly string[] made = { "frame1.csv", "wall1.csv", "wall2.csv", "brace1.csv", "test.mod", "weight.csv" };
 		readonly string parm = File.ReadAllText("parm.csv");
 		readonly DateTime parmTime = File.GetLastWriteTimeUtc("parm.csv");   // kept so that the build still refreshes the copy
+		readonly bool areas = weight.detail;
 		readonly int floors = mw.floor_number, fInc = mw.f_Inc, wInc = mw.w_Inc, w2Inc = mw.w2_Inc, bInc = mw.b_Inc;
 		readonly double[] levels = (double[])mw.w_floor.Clone(), weights = (double[])mw.w_weight.Clone();
 
@@ -20,7 +21,7 @@ namespace wallstat1.Tests
 			File.WriteAllText("parm.csv", parm);
 			File.SetLastWriteTimeUtc("parm.csv", parmTime);
 			foreach (string f in made) File.Delete(f);
-			mw.CEDXM_filename = ""; CEDXM.connect_N = 0; mw.EleInc = mw.SprInc = 0;
+			mw.CEDXM_filename = ""; CEDXM.connect_N = 0; mw.EleInc = mw.SprInc = 0; weight.detail = areas;
 			mw.floor_number = floors; mw.f_Inc = fInc; mw.w_Inc = wInc; mw.w2_Inc = w2Inc; mw.b_Inc = bInc;
 			Array.Copy(levels, mw.w_floor, levels.Length); Array.Copy(weights, mw.w_weight, weights.Length);
 		}
@@ -79,7 +80,7 @@ namespace wallstat1.Tests
 				"1,0,0,0,3.64,0,0,0,0,0.105,0.105,102,201,201\r\n1,0,0,2.9,3.64,0,2.9,0,0,0.105,0.21,102,201,201\r\n");
 			File.WriteAllText("wall1.csv", "0,0,0,3.64,0,2.9,525\r\n");
 			File.WriteAllText("brace1.csv", "0,0,0,3.64,0,2.9,602\r\n");
-			mw.floor_number = 1; mw.w_floor[0] = 0; mw.w_floor[1] = 2.9; mw.w_weight[0] = 10; mw.w_weight[1] = 20;
+			weight.detail = false; mw.floor_number = 1; mw.w_floor[0] = 0; mw.w_floor[1] = 2.9; mw.w_weight[0] = 10; mw.w_weight[1] = 20;
 			using (var form = new Make_model()) { form.Show(); Click(form, "モデル作成"); }
 			var lines = File.ReadAllLines("test.mod");
 			var head = lines[0].TrimStart('\uFEFF').Split(',');

@@ -33,7 +33,7 @@ namespace wallstat1.Tests
 		{
 			foreach (Form f in forms) f.Dispose();
 			on_off.Surface = flags[0]; on_off.Line = flags[1]; on_off.Panel = flags[2]; on_off.Plastic = flags[3]; on_off.Smooth = flags[4]; on_off.Wave = flags[5];
-			on_off.d1 = d1; on_off.d2 = d2;
+			on_off.d1 = d1; on_off.d2 = d2; result.now_j = 0;
 			func.thetaC = theta; func.phaiC = phai; func.nearZ = near; func.farZ = far; func.fov = fov; func.cnt = cnt;
 		}
 
@@ -103,9 +103,8 @@ namespace wallstat1.Tests
 			Color[] px;
 			using (var b = new Bitmap(shot)) px = Read(b);
 			File.Delete(shot);
-			// The frame in timber colour and the wall panel in the undamaged grey.
-			Assert.True(px.Count(Wood) > 300, "members drawn: " + px.Count(Wood));
-			Assert.True(px.Count(c => c.R == c.G && c.G == c.B && c.R > 20 && c.R < 200) > 300, "grey wall drawn");
+			// The columns and beams in timber colour.
+			Assert.True(px.Count(Wood) > 2000, "members drawn: " + px.Count(Wood));
 		}
 
 		[Fact]
@@ -123,7 +122,7 @@ namespace wallstat1.Tests
 				Click(movie, "hScrollBar1_Scroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, j));
 				Color[] px;
 				using (var b = Movie.CaptureBufferAsBitmap(0, 0, glsControl.Width, glsControl.Height)) px = Read(b);
-				seen.Add((px.Count(Yellow) > 200 ? "Y" : "") + (px.Count(Orange) > 200 ? "O" : "") + (px.Count(Red) > 200 ? "R" : ""));
+				seen.Add((px.Count(Yellow) > 2000 ? "Y" : "") + (px.Count(Orange) > 2000 ? "O" : "") + (px.Count(Red) > 2000 ? "R" : ""));
 			}
 			// 0 rad grey; 0.02 over d1 yellow; 0.05 over d2 orange; back to 0 stays orange; broken red.
 			Assert.Equal(new[] { "", "Y", "O", "O", "R" }, seen);

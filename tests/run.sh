@@ -4,7 +4,7 @@
 # that holds the program's data files.
 set -e
 cd "$(dirname "$0")/.."
-dotnet build wallstat.slnx -v q -nologo
+dotnet build all.slnx -v q -nologo
 OUT=tests/bin/Debug/net48
 cp -f ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* $OUT/
 cd $OUT

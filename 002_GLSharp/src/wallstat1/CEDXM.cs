@@ -126,7 +126,7 @@ namespace wallstat1
 				MessageBox.Show("CEDXMファイルの読み込みでエラーが生じました\r\n" + ex.Message);
 				return;
 			}
-			mw.mwInstance.model_show();
+			mw.mwInstance.refresh_view();
 		}
 	}
 }

@@ -514,7 +514,7 @@ namespace wallstat1
                 }
             }
 
-            j = 0;
+            j = 0; cid = -1; jid = -1;
 
             while (j < Math.Min(BeamWidth_lst.Count, BeamEndPoint_lst.Count))
             {
@@ -625,8 +625,6 @@ namespace wallstat1
                                 }
 
                                 // 仕口金物ID取得 20191104
-                                cid = -1;
-                                jid = -1;
                                 if (p3ptlst[j].OuterXml.Contains("金物"))
                                 {
                                     cid++;

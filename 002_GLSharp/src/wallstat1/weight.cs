@@ -82,7 +82,7 @@ namespace wallstat1
 				MessageBox.Show("数値を入力してください");
 				return;
 			}
-			mw.mwInstance.model_show();
+			mw.mwInstance.refresh_view();
 			this.Close();
 		}
 	}
