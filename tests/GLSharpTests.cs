@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using GLSharp;
 using OpenTK.Graphics.OpenGL;
 using Xunit;
 
@@ -20,13 +19,19 @@ namespace GLSharp.Tests
 			if (form != null) form.Dispose();
 		}
 
-		GLSControl Show()
+		static GLSControl NewControl()
 		{
 			var gl = new GLSControl { Size = new Size(200, 120) };
 			gl.PixelFormat.ColorBits = 32;
 			gl.PixelFormat.DepthBits = 24;
 			gl.PixelFormat.DoubleBuffer = true;
-			form = new Form { ClientSize = gl.Size };
+			return gl;
+		}
+
+		GLSControl Show()
+		{
+			GLSControl gl = NewControl();
+			form = new Form { ClientSize = new Size(200, 240) };
 			form.Controls.Add(gl);
 			form.Show();
 			Application.DoEvents();
@@ -75,8 +80,11 @@ namespace GLSharp.Tests
 			var green = new ColourScene(0, 1, 0);
 			gl.RenderingScene = green;
 			Assert.Equal(new[] { "set True" }, green.Calls);
+			// A second control's context is current now: the frame must still go to gl.
+			form.Controls.Add(new GLSControl { Top = 120, Size = gl.Size });
 			gl.Refresh();
 			Assert.Equal(1, green.Frames);
+			gl.Context.MakeCurrent();
 			GL.ReadBuffer(ReadBufferMode.Front);
 			Assert.Equal(Color.FromArgb(0, 255, 0), Pixel(100, 60));
 
@@ -88,6 +96,12 @@ namespace GLSharp.Tests
 			gl.Refresh();
 			Assert.Equal(1, green.Frames);
 			Assert.Equal(Color.FromArgb(0, 0, 255), Pixel(100, 60));
+
+			// A controller moved to another scene keeps that scene as its target.
+			var taken = blue.FrameController;
+			green.FrameController = taken;
+			Assert.Same(green, taken.TargetScene);
+			Assert.Null(blue.FrameController);
 		}
 
 		[Fact]
@@ -138,14 +152,14 @@ namespace GLSharp.Tests
 			var font = new BitmapGlyphFont(new Font("Times New Roman", 20), AntiAliasFormat.None, Color.Black);
 			var label = new BitmapTextLabel("y\n234", font, TextLayout.Center, 0, 0, dictionary);
 
-			float w1 = label.CharList[0].OriginalMetrics.cellX;
+			float wTop = label.CharList[0].OriginalMetrics.cellX;
 			float w234 = label.CharList.Skip(2).Sum(g => g.OriginalMetrics.cellX);
 			Assert.Equal(2, label.LineMetrics.Count);
 			Assert.Equal(w234, label.TextMetrics.cellX, 3);
-			Assert.Equal((w234 - w1) / 2, label.FirstCharPosition[0], 3);
+			Assert.Equal((w234 - wTop) / 2, label.FirstCharPosition[0], 3);
 			// The first baseline sits a line height above the last, plus the descent of the y.
-			Metrics y = label.CharList[0].OriginalMetrics;
-			Assert.Equal(label.CharList[0].CellHeight + y.blackBoxY - y.originY, label.FirstCharPosition[1], 3);
+			Metrics m = label.CharList[0].OriginalMetrics;
+			Assert.Equal(label.CharList[0].CellHeight + m.blackBoxY - m.originY, label.FirstCharPosition[1], 3);
 
 			GL.ClearColor(1f, 1f, 1f, 1f);
 			GL.Clear(ClearBufferMask.ColorBufferBit);

@@ -227,7 +227,6 @@ namespace GLSharp
                     else
                     {
                         Scene prevScene = scene;
-                        scene = value;
                         if ( prevScene != null )
                         {
                             if ( prevScene.frameController != null )
@@ -236,6 +235,7 @@ namespace GLSharp
                             }
                             prevScene.frameController = null;
                         }
+                        scene = value;
                         if ( value != null )
                         {
                             if ( value.frameController != null )

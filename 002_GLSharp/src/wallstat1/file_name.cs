@@ -20,14 +20,15 @@ namespace wallstat1
 			{
 				Label label = new Label();
 				label.Text = name[i];
-				label.SetBounds(10, 15 + i * 28, 90, 16);
+				label.AutoSize = true;
+				label.Location = new Point(10, 17 + i * 32);
 				box[i] = new TextBox();
 				box[i].Text = value[i];
-				box[i].SetBounds(100, 12 + i * 28, 260, 19);
+				box[i].SetBounds(100, 14 + i * 32, 260, 19);
 				Button button = new Button();
 				button.Text = "参照";
 				button.Tag = i;
-				button.SetBounds(366, 10 + i * 28, 50, 23);
+				button.SetBounds(366, 10 + i * 32, 56, 28);
 				button.Click += new EventHandler(this.button_Click);
 				Controls.Add(label);
 				Controls.Add(box[i]);
@@ -35,15 +36,15 @@ namespace wallstat1
 			}
 			Button ok = new Button();
 			ok.Text = "OK";
-			ok.SetBounds(266, 186, 70, 28);
+			ok.SetBounds(272, 206, 70, 28);
 			ok.Click += new EventHandler(this.ok_Click);
 			Button cancel = new Button();
 			cancel.Text = "キャンセル";
-			cancel.SetBounds(346, 186, 70, 28);
+			cancel.SetBounds(352, 206, 70, 28);
 			cancel.Click += new EventHandler(this.cancel_Click);
 			Controls.Add(ok);
 			Controls.Add(cancel);
-			ClientSize = new Size(428, 224);
+			ClientSize = new Size(434, 244);
 			Text = "入出力設定";
 		}
 
