@@ -2,7 +2,7 @@
 // (the real solver is a separate program). It does no structural analysis: the model is carried
 // rigidly by the load. It parses the command line calc writes (-t model, -o trajectory,
 // -d dataout.csv, -i case file, -g floors with their four reference nodes, -calc 1 trial run,
-// -ld/-lp/-is pushover; -p and -df are accepted and not used), reads the model (head of a .trj:
+// -ld/-is pushover; -p, -df and -lp are accepted and not used), reads the model (head of a .trj:
 // counts line, node lines, spring lines), Nmax, dt, div from the case file's first line, and the
 // x, y, z lines of load.csv (beside the executable):
 //   1,wave file,samples per second,column,scale   wave file: one row per sample, values in gal
@@ -67,11 +67,18 @@ static class CalcSolver
             for (int ax = 0; ax < 3; ax++) { p[ax, i] = bas[ax, i] = double.Parse(f[2 + ax]); fac[ax, i] = 1; }
             w[i] = double.Parse(f[26]);
         }
-        string[] spr = new string[S + 1];
+        // springs: ends, broken flag, plastic flags, and local axes as the 3D view takes them for
+        // a member along x, y or z (x along the member, recomputed from the nodes every frame)
+        int[] si = new int[S + 1], sj = new int[S + 1];
+        string[] br = new string[S + 1], flags = new string[S + 1];
+        double[][] axes = new double[S + 1][];
         for (int j = 1; j <= S; j++)
         {
             string[] f = src[E + j].Split(',');
-            spr[j] = f[4] + "," + string.Join(",", f, 19, 9) + "," + string.Join(",", f, 56, 8);
+            si[j] = int.Parse(f[0]); sj[j] = int.Parse(f[1]); br[j] = f[4]; flags[j] = string.Join(",", f, 56, 8);
+            Func<int, bool> along = ax => Math.Abs(p[ax, sj[j]] - p[ax, si[j]]) > 0.001;
+            axes[j] = along(0) ? new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 } : along(1) ? new double[] { 0, 1, 0, 1, 0, 0, 0, 0, 1 }
+                : along(2) ? new double[] { 0, 0, 1, 1, 0, 0, 0, 1, 0 } : new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
         }
         if (cont && src.Length >= 2 * H)
         {
@@ -167,7 +174,13 @@ static class CalcSolver
                 sw.WriteLine(line + F(-w[i] / G * fac[0, i] * acc[0]) + "," + F(-w[i] / G * fac[1, i] * acc[1]) + "," + F(-w[i] / G * fac[2, i] * acc[2]));
                 for (int ax = 0; ax < 2; ax++) moved = Math.Max(moved, Math.Abs(cur[ax, i] - p[ax, i] - gl2[ax]));
             }
-            for (int j = 1; j <= S; j++) sw.WriteLine(spr[j]);
+            for (int j = 1; j <= S; j++)
+            {
+                double[] la = (double[])axes[j].Clone();
+                double len = Math.Sqrt(Enumerable.Range(0, 3).Sum(ax => Math.Pow(cur[ax, sj[j]] - cur[ax, si[j]], 2)));
+                if (len > 0.001) for (int ax = 0; ax < 3; ax++) la[ax] = (cur[ax, sj[j]] - cur[ax, si[j]]) / len;
+                sw.WriteLine(br[j] + "," + string.Join(",", la.Select(F)) + "," + flags[j]);
+            }
 
             Func<int, int, double> rel = (i, ax) => i >= 1 && i <= E ? cur[ax, i] - p[ax, i] - gl2[ax] : 0;
             var row = new List<string> { n.ToString(), F(t), frame.ToString() };
