@@ -6,6 +6,6 @@ set -e
 cd "$(dirname "$0")/.."
 dotnet build all.slnx -v q -nologo
 OUT=tests/bin/Debug/net48
-cp -f ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* $OUT/
+cp -f "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/* $OUT/
 cd $OUT
 MONO_IOMAP=all LANG=C.UTF-8 xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe Tests.dll -parallel none "$@"
