@@ -58,8 +58,12 @@ namespace GLSharp
             for (uint i = 0; i < count; i++)
             {
                 char c = (char)(first + i);
-                Contour[] contours = OutlineFontTessellator.GetGlyphShape(hdc, font, 1, c, OutlineFontTessellator.numCurveSplit, out gmf);
-                Mesh mesh = format == OutlineFontFormat.POLYGONS ? OutlineFontTessellator.Tessellate(hdc, font, 1, extrusion, c, extrusion != 0, false, null, out gmf) : null;
+                Contour[] contours = null;
+                Mesh mesh = null;
+                if (format == OutlineFontFormat.POLYGONS)
+                    mesh = OutlineFontTessellator.Tessellate(hdc, font, 1, extrusion, c, extrusion != 0, false, null, out gmf);
+                else
+                    contours = OutlineFontTessellator.GetGlyphShape(hdc, font, 1, c, OutlineFontTessellator.numCurveSplit, out gmf);
                 GL.NewList(listBase + i, ListMode.Compile);
                 if (mesh != null)
                     foreach (Primitive p in mesh.Primitives)
