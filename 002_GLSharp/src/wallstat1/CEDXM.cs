@@ -113,7 +113,13 @@ namespace wallstat1
 				if (File.Exists(dir + "wall1.csv")) input.wall(dir + "wall1.csv");
 				if (File.Exists(dir + "wall2.csv")) input.wall2(dir + "wall2.csv");
 				if (File.Exists(dir + "brace1.csv")) input.brace(dir + "brace1.csv");
-				mw.exist_all();
+				for (int i = 1; i < 5000; i++)
+				{
+					mw.f_exist[i] = i <= mw.f_Inc;
+					mw.w_exist[i] = i <= mw.w_Inc;
+					mw.w2_exist[i] = i <= mw.w2_Inc;
+					mw.b_exist[i] = i <= mw.b_Inc;
+				}
 			}
 			catch (Exception ex)
 			{

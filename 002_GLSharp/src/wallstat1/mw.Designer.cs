@@ -313,25 +313,18 @@ namespace wallstat1
 		public void open_model(string filename)
 		{
 			input.edit(filename);
-			exist_all();
-			selected_N = 0;
-			mouse_selected = false;
-			textModule.Text = module.ToString();
-			comboBox1.SelectedIndex = -1;
-			refresh_view();
-		}
-
-		/// <summary>
-		/// 部材ファイルの読込（input.edit，input.flm など）は存在フラグを立てないので，読んだ部材をすべて存在させる
-		/// </summary>
-		public static void exist_all()
-		{
+			// input.edit は存在フラグを立てないので，読んだ部材をすべて存在させる
 			for (int i = 1; i <= f_Inc; i++) f_exist[i] = true;
 			for (int i = 1; i <= w_Inc; i++) w_exist[i] = true;
 			for (int i = 1; i <= w2_Inc; i++) w2_exist[i] = true;
 			for (int i = 1; i <= w3_Inc; i++) w3_exist[i] = true;
 			for (int i = 1; i <= b_Inc; i++) b_exist[i] = true;
 			for (int i = 1; i <= d_Inc; i++) d_exist[i] = true;
+			selected_N = 0;
+			mouse_selected = false;
+			textModule.Text = module.ToString();
+			comboBox1.SelectedIndex = -1;
+			refresh_view();
 		}
 
 		/// <summary>
