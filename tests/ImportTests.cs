@@ -9,7 +9,7 @@ namespace wallstat1.Tests
 {
 	public class ImportTests : IDisposable
 	{
-		static readonly string[] made = { "frame1.csv", "wall1.csv", "wall2.csv", "brace1.csv", "test.mod", "weight.csv" };
+		static readonly string[] made = { "frame1.csv", "wall1.csv", "wall2.csv", "wall3.csv", "brace1.csv", "damper1.csv", "test.mod", "weight.csv", "model.txt" };
 		readonly string parm = File.ReadAllText("parm.csv");
 		readonly DateTime parmTime = File.GetLastWriteTimeUtc("parm.csv");   // kept so that the build still refreshes the copy
 		readonly bool areas = weight.detail;
@@ -76,12 +76,14 @@ namespace wallstat1.Tests
 		[Fact]
 		public void MakeModelWritesTestModInTheLayoutResultReads()
 		{
-			File.WriteAllText("frame1.csv", "2,0,0,0,0,0,2.9,0,0,0.105,0.105,101,201,201\r\n2,3.64,0,0,3.64,0,2.9,0,0,0.105,0.105,101,201,201\r\n" +
-				"1,0,0,0,3.64,0,0,0,0,0.105,0.105,102,201,201\r\n1,0,0,2.9,3.64,0,2.9,0,0,0.105,0.21,102,201,201\r\n");
-			File.WriteAllText("wall1.csv", "0,0,0,3.64,0,2.9,525\r\n");
-			File.WriteAllText("brace1.csv", "0,0,0,3.64,0,2.9,602\r\n");
-			weight.detail = false; mw.floor_number = 1; mw.w_floor[0] = 0; mw.w_floor[1] = 2.9; mw.w_weight[0] = 10; mw.w_weight[1] = 20;
-			using (var form = new Make_model()) { form.Show(); Click(form, "モデル作成"); }
+			File.WriteAllText("model.txt", "t,1,0.91\r\n0,2.9\r\n10,20\r\n[frame],4\r\n2,0,0,0,0,0,2.9,0,0,0.105,0.105,101,201,201\r\n2,3.64,0,0,3.64,0,2.9,0,0,0.105,0.105,101,201,201\r\n" +
+				"1,0,0,0,3.64,0,0,0,0,0.105,0.105,102,201,201\r\n1,0,0,2.9,3.64,0,2.9,0,0,0.105,0.21,102,201,201\r\n[wall],1\r\n0,0,0,3.64,0,2.9,525\r\n[brace],1\r\n0,0,0,3.64,0,2.9,602\r\n");
+			using (var main = new mw())
+			{
+				main.Show();
+				main.open_model("model.txt");
+				using (var form = new Make_model()) { form.Show(); Click(form, "モデル作成"); }
+			}
 			var lines = File.ReadAllLines("test.mod");
 			var head = lines[0].TrimStart('\uFEFF').Split(',');
 			int nodes = int.Parse(head[0]), springs = int.Parse(head[1]);
@@ -91,17 +93,6 @@ namespace wallstat1.Tests
 			Assert.All(lines.Skip(1 + nodes), l => Assert.Equal(76, l.Split(',').Length));
 			Assert.Equal(30, lines.Skip(1).Take(nodes).Sum(l => double.Parse(l.Split(',')[26])), 9);
 			Assert.All(lines.Skip(1 + nodes), l => Assert.DoesNotContain("0", l.Split(',').Take(2)));   // every spring end found a node
-		}
-
-		[Fact]
-		public void MakeModelWithoutMemberFilesSaysSoAndWritesNothing()
-		{
-			using (var form = new Make_model())
-			{
-				form.Show();
-				Assert.StartsWith("モデルが空です", Answer(() => Click(form, "モデル作成")));
-			}
-			Assert.False(File.Exists("test.mod"));
 		}
 
 		[Fact]

@@ -219,5 +219,63 @@ namespace wallstat1.Tests
 			Assert.Equal("筋かい", dialog1.dialog1ins.nameText);
 			Assert.False(dialog1.dialog1ins.bVisible);
 		}
+
+		[Fact]
+		public void OpenedModelAndItsEditsReachTheAnalysisModel()
+		{
+			Start();
+			form.open_model(Path.Combine(Dir, "sample.txt"));
+			var made = new[] { "frame1.csv", "wall1.csv", "wall2.csv", "wall3.csv", "brace1.csv", "damper1.csv", "weight.csv", "test.mod" };
+			With(made, new string[made.Length], () =>
+			{
+				Func<string[][]> build = () =>
+				{
+					using (var m = new Make_model()) { m.Show(); m.Controls.OfType<Button>().First().PerformClick(); }
+					return File.ReadAllLines(Path.Combine(Dir, "test.mod")).Skip(1).Take(mw.EleInc).Select(l => l.Split(',')).ToArray();
+				};
+				var before = build();
+				int springs = mw.SprInc;
+				Assert.Equal(68, before.Length);
+				Assert.All(before, n => Assert.Equal(n.Skip(2).Take(3), n.Skip(29).Take(3)));   // initial coordinates are the node's own
+
+				Tool("柱", true);
+				Click(1.82, 0);
+				var after = build();
+				Assert.Equal(74, after.Length);   // the column's two ends and the joints it makes on the beams
+				Assert.True(mw.SprInc > springs);
+				Assert.Contains(after, n => n[2] == "1.82" && n[3] == "0" && n[4] == "2.8");
+			});
+		}
+
+		[Fact]
+		public void PropertiesWindowWritesChangesBackToTheSelectedBeam()
+		{
+			Start();
+			form.open_model(Path.Combine(Dir, "sample.txt"));
+			Tool("横架材", false);
+			Click(1, 0, 0, 15);
+			Assert.Equal(9, mw.selected_N);
+			var d = dialog1.dialog1ins;
+			Func<string, object> field = n => typeof(dialog1).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
+			Action<Control, string, EventArgs> raise = (c, on, e) => c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+
+			var b = (TextBox)field("b");
+			b.Text = "0.12";
+			raise(b, "OnLeave", EventArgs.Empty);
+			b.Text = "x";   // not a number: left as it was
+			raise(b, "OnLeave", EventArgs.Empty);
+			((RadioButton)field("e1_0")).PerformClick();
+			var grid = (DataGridView)field("dataGridView3");
+			Assert.Equal("継手", grid.Rows[0].Cells[0].Value);
+			raise(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, 0));
+			((ContextMenuStrip)field("joints")).Items.Cast<ToolStripItem>().First(i => i.Text == "仕口").PerformClick();
+
+			Assert.Equal(new[] { 0.12, 0, 1, 301 }, new double[] { mw.f_b[9], mw.f_e1[9], mw.f_e2[9], mw.f_SParmID2[9] });
+			Click(1, 0, 0, 25);
+			Click(1, 0, 0, 15);   // selected again, the window shows the new values
+			Assert.Equal("0.12", d.bText);
+			Assert.True(d.e1_0Checked && d.e2_1Checked);
+			Assert.Equal("仕口", grid.Rows[0].Cells[0].Value);
+		}
 	}
 }

@@ -12,7 +12,7 @@ namespace wallstat1
 		/// across and py0 - c*view_size up, because screen y grows downward. Example: px0 50,
 		/// view_size 100 and x 2.5 give pixel 300.
 		/// </summary>
-		private void model_show(){
+		internal void model_show(){
 			if(pictureBox1.Image==null){
 				pictureBox1.Image = new System.Drawing.Bitmap(pictureBox1.Width,pictureBox1.Height);
 				p_w=pictureBox1.Width ;

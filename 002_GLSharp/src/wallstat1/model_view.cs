@@ -1345,10 +1345,14 @@ namespace wallstat1
         private void Draw2D()
         {
             // The chart needs more than two samples. It is drawn in normalised device coordinates
-            // after loading identity into the current matrix.
+            // after loading identity into the projection and modelview matrices; the next frame's
+            // InitGL sets the projection again.
             if (mw.Read_Nmax > 2)
             {
                 GL.Viewport(0, 0, w_width, w_height);
+                GL.MatrixMode(MatrixMode.Projection);
+                GL.LoadIdentity();
+                GL.MatrixMode(MatrixMode.Modelview);
                 GL.LoadIdentity();
                 // The chart frame spans x 0.2..0.9 and y −0.95..−0.65. The line at y −0.8 is the
                 // mid height.

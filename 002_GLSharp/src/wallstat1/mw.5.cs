@@ -614,6 +614,7 @@ namespace wallstat1
 			// Toggling the check mark also sets whether beams are shown.
 			menuItem23.Checked = !menuItem23.Checked;
 			beam_show = menuItem23.Checked;
+			model_show();
 		}
 
 		/// <summary>

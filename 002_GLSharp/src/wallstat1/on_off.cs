@@ -96,6 +96,13 @@ namespace wallstat1
 			};
 		}
 
+		// 閉じずに隠す：Movieの「外観」は同じフォームをもう一度表示する
+		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+		{
+			e.Cancel = true;
+			Hide();
+		}
+
 		private static void Redraw()
 		{
 			foreach (Form f in Application.OpenForms)

@@ -24,10 +24,17 @@ namespace wallstat1
 			Button button1 = new Button();
 			button1.Text = "OK";
 			button1.Location = new Point(225, 80);
-			button1.Click += delegate { this.Close(); };
+			button1.Click += delegate { this.Hide(); };
 			this.Controls.Add(label1);
 			this.Controls.Add(button1);
 			this.AcceptButton = button1;
+		}
+
+		// 閉じずに隠す：mwは同じフォームをもう一度表示する
+		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+		{
+			e.Cancel = true;
+			Hide();
 		}
 	}
 }
