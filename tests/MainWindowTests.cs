@@ -277,5 +277,18 @@ namespace wallstat1.Tests
 			Assert.True(d.e1_0Checked && d.e2_1Checked);
 			Assert.Equal("仕口", grid.Rows[0].Cells[0].Value);
 		}
+
+		[Fact]
+		public void VersionBoxOpensAgainAfterClose()
+		{
+			Start();
+			var open = typeof(mw).GetMethod("menuItem2_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+			var box = Get<version>("version");
+			open.Invoke(form, new object[] { null, EventArgs.Empty });
+			box.Close();
+			Assert.False(box.Visible);
+			open.Invoke(form, new object[] { null, EventArgs.Empty });
+			Assert.True(box.Visible);
+		}
 	}
 }

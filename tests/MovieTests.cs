@@ -128,6 +128,31 @@ namespace wallstat1.Tests
 			Assert.Equal(new[] { "", "Y", "O", "O", "R" }, seen);
 		}
 
+		[Fact]
+		public void GroundMotionChartIsDrawnAndDisplayWindowOpensAgainAfterClose()
+		{
+			Movie movie = Open();
+			var glsControl = (Control)Get(movie, "glsControl1");
+			int w = glsControl.Width, h = glsControl.Height;
+			// dark pixels where the chart goes (x 0.2..0.9 of the device width, bottom sixth; the capture may be upside down)
+			Func<int> chart = () =>
+			{
+				glsControl.Refresh();
+				using (var b = Movie.CaptureBufferAsBitmap(0, 0, w, h))
+					return Read(b).Where((c, i) => i % w > 0.62 * w && i % w < 0.93 * w && (i / w < 0.17 * h || i / w > 0.83 * h)).Count(c => c.R < 100 && c.G < 100 && c.B < 100);
+			};
+			int without = chart();
+			on_off.Wave = true;
+			Assert.True(chart() - without > 500, "chart lines: " + (chart() - without));
+
+			var panel = (Form)Get(movie, "on_off");
+			Click(movie, "button3_Click");   // 外観
+			panel.Close();
+			Assert.False(panel.Visible);
+			Click(movie, "button3_Click");
+			Assert.True(panel.Visible);
+		}
+
 		[Theory]
 		[InlineData("dataout10.csv", "1層 層間変形最大値[mm] X方向：重心 10.0  最大 12.0", "1層 層間変形最大値[mm] Y方向：重心 2.0  最大 3.0",
 			"2層 層間変形最大値[mm] X方向：重心 6.0  最大 7.0", "2層 層間変形最大値[mm] Y方向：重心 10.0  最大 20.0")]

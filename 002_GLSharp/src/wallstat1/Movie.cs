@@ -582,7 +582,7 @@ namespace wallstat1
 
         private void button3_Click(object sender, System.EventArgs e)
         {
-            // on_off is created once with the form. After it is disposed it cannot be shown again.
+            // on_off is created once with the form and hides when closed, so it is shown again here.
             if (!on_off.IsDisposed)
                 on_off.Show();
         }

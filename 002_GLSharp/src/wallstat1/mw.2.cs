@@ -15,8 +15,8 @@ namespace wallstat1
 		}
 		private void menuItem2_Click(object sender, System.EventArgs e)
 		{
-			// Once the version form is closed it is disposed and Show would throw, so it is
-			// reopened only while it still exists.
+			// The version form hides when closed, so the same form is shown again; a disposed one
+			// would throw in Show.
 			if (!this.version.IsDisposed){this.version.Show();}
 		}
 		private void button16_Click(object sender, System.EventArgs e)
