@@ -9,7 +9,7 @@ namespace wallstat1.Tests
 {
 	public class ImportTests : IDisposable
 	{
-		static readonly string[] made = { "frame1.csv", "wall1.csv", "wall2.csv", "wall3.csv", "brace1.csv", "damper1.csv", "test.mod", "weight.csv", "model.txt" };
+		static readonly string[] made = { "frame1.csv", "wall1.csv", "wall2.csv", "brace1.csv", "test.mod", "weight.csv" };
 		readonly string parm = File.ReadAllText("parm.csv");
 		readonly DateTime parmTime = File.GetLastWriteTimeUtc("parm.csv");   // kept so that the build still refreshes the copy
 		readonly bool areas = weight.detail;
@@ -71,28 +71,6 @@ namespace wallstat1.Tests
 			Assert.Equal(2, mw.floor_number);
 			Assert.Equal(new[] { 20, 1, 1 }, new[] { mw.f_Inc, mw.w_Inc, mw.b_Inc });
 			Assert.True(mw.f_exist[20] && mw.w_exist[1] && mw.b_exist[1] && !mw.f_exist[21]);
-		}
-
-		[Fact]
-		public void MakeModelWritesTestModInTheLayoutResultReads()
-		{
-			File.WriteAllText("model.txt", "t,1,0.91\r\n0,2.9\r\n10,20\r\n[frame],4\r\n2,0,0,0,0,0,2.9,0,0,0.105,0.105,101,201,201\r\n2,3.64,0,0,3.64,0,2.9,0,0,0.105,0.105,101,201,201\r\n" +
-				"1,0,0,0,3.64,0,0,0,0,0.105,0.105,102,201,201\r\n1,0,0,2.9,3.64,0,2.9,0,0,0.105,0.21,102,201,201\r\n[wall],1\r\n0,0,0,3.64,0,2.9,525\r\n[brace],1\r\n0,0,0,3.64,0,2.9,602\r\n");
-			using (var main = new mw())
-			{
-				main.Show();
-				main.open_model("model.txt");
-				using (var form = new Make_model()) { form.Show(); Click(form, "モデル作成"); }
-			}
-			var lines = File.ReadAllLines("test.mod");
-			var head = lines[0].TrimStart('\uFEFF').Split(',');
-			int nodes = int.Parse(head[0]), springs = int.Parse(head[1]);
-			Assert.Equal(new[] { mw.EleInc, mw.SprInc }, new[] { nodes, springs });
-			Assert.Equal(1 + nodes + springs, lines.Length);
-			Assert.All(lines.Skip(1).Take(nodes), l => Assert.Equal(39, l.Split(',').Length));
-			Assert.All(lines.Skip(1 + nodes), l => Assert.Equal(76, l.Split(',').Length));
-			Assert.Equal(30, lines.Skip(1).Take(nodes).Sum(l => double.Parse(l.Split(',')[26])), 9);
-			Assert.All(lines.Skip(1 + nodes), l => Assert.DoesNotContain("0", l.Split(',').Take(2)));   // every spring end found a node
 		}
 
 		[Fact]

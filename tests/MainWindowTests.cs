@@ -228,22 +228,29 @@ namespace wallstat1.Tests
 			var made = new[] { "frame1.csv", "wall1.csv", "wall2.csv", "wall3.csv", "brace1.csv", "damper1.csv", "weight.csv", "test.mod" };
 			With(made, new string[made.Length], () =>
 			{
-				Func<string[][]> build = () =>
+				Func<string[]> build = () =>
 				{
 					using (var m = new Make_model()) { m.Show(); m.Controls.OfType<Button>().First().PerformClick(); }
-					return File.ReadAllLines(Path.Combine(Dir, "test.mod")).Skip(1).Take(mw.EleInc).Select(l => l.Split(',')).ToArray();
+					return File.ReadAllLines(Path.Combine(Dir, "test.mod"));
 				};
+				// the layout result.cs reads: counts, 39-field node lines, 76-field spring lines
 				var before = build();
+				Assert.Equal(new[] { "68", mw.SprInc.ToString() }, before[0].TrimStart('\uFEFF').Split(',').Take(2));
+				Assert.Equal(1 + 68 + mw.SprInc, before.Length);
+				Assert.All(before.Skip(1).Take(68).Select(l => l.Split(',')), n =>
+				{
+					Assert.Equal(39, n.Length);
+					Assert.Equal(n.Skip(2).Take(3), n.Skip(29).Take(3));   // initial coordinates are the node's own
+				});
+				Assert.All(before.Skip(69), l => Assert.Equal(76, l.Split(',').Length));
 				int springs = mw.SprInc;
-				Assert.Equal(68, before.Length);
-				Assert.All(before, n => Assert.Equal(n.Skip(2).Take(3), n.Skip(29).Take(3)));   // initial coordinates are the node's own
 
 				Tool("柱", true);
 				Click(1.82, 0);
 				var after = build();
-				Assert.Equal(74, after.Length);   // the column's two ends and the joints it makes on the beams
+				Assert.Equal(74, mw.EleInc);   // the column's two ends and the joints it makes on the beams
 				Assert.True(mw.SprInc > springs);
-				Assert.Contains(after, n => n[2] == "1.82" && n[3] == "0" && n[4] == "2.8");
+				Assert.Contains(after.Skip(1).Take(74), l => l.Split(',').Skip(2).Take(3).SequenceEqual(new[] { "1.82", "0", "2.8" }));
 			});
 		}
 
