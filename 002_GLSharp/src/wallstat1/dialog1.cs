@@ -189,6 +189,7 @@ namespace wallstat1
 			int i = frame_N();
 			if (i == 0) return;
 			bool end1 = sender == dataGridView2;
+			if (joints != null) joints.Dispose();
 			joints = new ContextMenuStrip();
 			for (int k = 1; k <= mw.parm_N; k++)
 			{
