@@ -24,7 +24,7 @@ namespace wallstat1
 			Button button1 = new Button();
 			button1.Text = "OK";
 			button1.Location = new Point(225, 80);
-			button1.Click += delegate { this.Hide(); };
+			button1.Click += delegate { this.Close(); };
 			this.Controls.Add(label1);
 			this.Controls.Add(button1);
 			this.AcceptButton = button1;
