@@ -94,13 +94,13 @@ namespace wallstat1
             // For 1024x768 this is 786432 pixels, so buf holds 786432 * 3 = 2359296 bytes.
             int pixelCount = width * height;//ビットマップのピクセル数
             int pixelSize = 3;              //１ピクセルあたりのデータ量(RGB24=３バイト)
-            byte[] buf = new byte[pixelCount * pixelSize];//ピクセルデータを受け取る配列
+            byte[] buf = new byte[((width * pixelSize + 3) & ~3) * height];//ピクセルデータを受け取る配列
 
             // カラーバッファのフロントバッファを選択
             OpenTK.Graphics.OpenGL.GL.ReadBuffer(OpenTK.Graphics.OpenGL.ReadBufferMode.Front);
 
-            // バイト境界への転送アラインメントを設定
-            OpenTK.Graphics.OpenGL.GL.PixelStore(OpenTK.Graphics.OpenGL.PixelStoreParameter.UnpackAlignment, 1);
+            // 4バイト境界への転送アラインメントを設定
+            OpenTK.Graphics.OpenGL.GL.PixelStore(OpenTK.Graphics.OpenGL.PixelStoreParameter.PackAlignment, 4);
 
             // フレームバッファのデータをRGB24形式で取得
             OpenTK.Graphics.OpenGL.GL.ReadPixels<byte>(x, y, width, height, OpenTK.Graphics.OpenGL.PixelFormat.Bgr, OpenTK.Graphics.OpenGL.PixelType.UnsignedByte, buf);
@@ -114,9 +114,8 @@ namespace wallstat1
       (new Rectangle(0, 0, bitmap.Width, bitmap.Height),
         System.Drawing.Imaging.ImageLockMode.WriteOnly,
         System.Drawing.Imaging.PixelFormat.Format24bppRgb);//ビットマップの先頭アドレスを取得
-            // The copy writes buf as one block from Scan0. The rows line up only when the bitmap
-            // stride equals width * 3. For example 1024 * 3 = 3072 is a multiple of 4, so 1024
-            // passes.
+            // The copy writes buf as one block from Scan0. The rows line up because buf uses the
+            // same 4-byte padded row stride as the bitmap.
             System.Runtime.InteropServices.Marshal.Copy(buf, 0, bmpdata.Scan0, buf.Length);//ビットマップにコピー
             bitmap.UnlockBits(bmpdata);
             // OpenGL returns rows bottom-up. Rotate180FlipX is the same as a vertical flip, so it
@@ -500,10 +499,10 @@ namespace wallstat1
                 if (on_off.Relative && mw.traj == 1)
                 {
                     i = 1;
-                    for (i = 1; i <= mw.M_max; i++)
+                    for (i = 1; i <= mw.EleInc; i++)
                     {
-                        // This loop runs over M_max entries but reads node positions t_x. That
-                        // needs M_max <= EleInc and M_* arrays at least EleInc + 1 long.
+                        // This loop runs over the EleInc node positions in t_x, the same count as
+                        // the branch below.
                         mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                         mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
                         mw.M_z[i] = mw.t_z[i, 1] - mw.GL_z[1];
@@ -675,7 +674,7 @@ namespace wallstat1
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
-                        for (i = 1; i <= mw.M_max; i++)
+                        for (i = 1; i <= mw.EleInc; i++)
                         {
                             mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                             mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -847,7 +846,7 @@ namespace wallstat1
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
-                        for (i = 1; i <= mw.M_max; i++)
+                        for (i = 1; i <= mw.EleInc; i++)
                         {
                             mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                             mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1035,26 +1034,25 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.phaiC = func.phaiC + a;
-                    // The step counter j also picks the ground frame and marker frame here. A
-                    // camera move longer than the history can index past the recorded arrays.
+                    // The slider frame f picks the ground frame and marker frame here, so the
+                    // model frame stays the same for every step.
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            // This applies the relative transform to x as it stands now, not to a
-                            // fresh copy from t_x. Repeated steps therefore apply the scaling
-                            // again and again to the same values.
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            // This applies the relative transform to a fresh copy from t_x for
+                            // frame f, so every step gives the same values.
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
                         }
                     }
-                    // The marker frame follows the step counter j plus the delay, not the slider
-                    // position.
+                    // The marker frame follows the slider frame f plus the delay.
                     int c = int.Parse(delay.Text);
                     if (Measure)
                     {
@@ -1063,9 +1061,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1073,9 +1071,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1084,7 +1082,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1096,9 +1094,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1168,14 +1166,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.phaiC = func.phaiC + a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1189,9 +1188,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1199,9 +1198,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1210,7 +1209,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1222,9 +1221,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1273,14 +1272,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.thetaC = func.thetaC - a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1294,9 +1294,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1304,9 +1304,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1315,7 +1315,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1327,9 +1327,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1397,14 +1397,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.thetaC = func.thetaC - a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1418,9 +1419,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1428,9 +1429,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1439,7 +1440,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1451,9 +1452,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1501,14 +1502,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.thetaC = func.thetaC + a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1522,9 +1524,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1532,9 +1534,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1543,7 +1545,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1555,9 +1557,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1625,14 +1627,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.thetaC = func.thetaC + a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1646,9 +1649,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1656,9 +1659,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1667,7 +1670,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1679,9 +1682,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1728,14 +1731,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.phaiC = func.phaiC - a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1748,9 +1752,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1758,9 +1762,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1769,7 +1773,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1781,9 +1785,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -1851,14 +1855,15 @@ namespace wallstat1
                 for (j = 1; j < b; j++)
                 {
                     func.phaiC = func.phaiC - a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -1872,9 +1877,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -1882,9 +1887,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -1893,7 +1898,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -1905,9 +1910,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -2065,7 +2070,7 @@ namespace wallstat1
                                 if (on_off.Relative && mw.traj == 1)
                                 {
                                     i = 1;
-                                    for (i = 1; i <= mw.M_max; i++)
+                                    for (i = 1; i <= mw.EleInc; i++)
                                     {
                                         mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                         mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -2292,7 +2297,7 @@ namespace wallstat1
                 if (on_off.Relative && mw.traj == 1)
                 {
                     i = 1;
-                    for (i = 1; i <= mw.M_max; i++)
+                    for (i = 1; i <= mw.EleInc; i++)
                     {
                         mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                         mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -2363,14 +2368,15 @@ namespace wallstat1
 
                     func.nearZ = func.nearZ + a;
                     func.farZ = func.farZ + a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -2384,9 +2390,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -2394,9 +2400,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -2405,7 +2411,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -2417,9 +2423,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -2489,14 +2495,15 @@ namespace wallstat1
 
                     func.nearZ = func.nearZ + a;
                     func.farZ = func.farZ + a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -2510,9 +2517,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -2520,9 +2527,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -2531,7 +2538,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -2543,9 +2550,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -2595,14 +2602,15 @@ namespace wallstat1
 
                     func.nearZ = func.nearZ - a;
                     func.farZ = func.farZ - a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -2616,9 +2624,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -2626,9 +2634,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -2637,7 +2645,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -2649,9 +2657,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
@@ -2720,14 +2728,15 @@ namespace wallstat1
                 {
                     func.nearZ = func.nearZ - a;
                     func.farZ = func.farZ - a;
+                    int f = hScrollBar1.Value;
                     if (on_off.Relative && mw.traj == 1)
                     {
                         i = 1;
                         for (i = 1; i <= mw.EleInc; i++)
                         {
-                            mw.x[i] = (mw.x[i] - mw.GL_x[j] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
-                            mw.y[i] = (mw.y[i] - mw.GL_y[j] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
-                            mw.z[i] = (mw.z[i] - mw.GL_z[j] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
+                            mw.x[i] = (mw.t_x[i, f] - mw.GL_x[f] - mw.t_x[i, 1]) * on_off.multi3 + mw.t_x[i, 1];
+                            mw.y[i] = (mw.t_y[i, f] - mw.GL_y[f] - mw.t_y[i, 1]) * on_off.multi3 + mw.t_y[i, 1];
+                            mw.z[i] = (mw.t_z[i, f] - mw.GL_z[f] - mw.t_z[i, 1]) * on_off.multi3 + mw.t_z[i, 1];
                             mw.GL_x[0] = 0;
                             mw.GL_y[0] = 0;
                             mw.GL_z[0] = 0;
@@ -2741,9 +2750,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = (mw.t_M_x[i, j + c] - mw.GL_x[j]) * on_off.multi3;
-                                mw.M_y[i] = (mw.t_M_y[i, j + c] - mw.GL_y[j]) * on_off.multi3;
-                                mw.M_z[i] = (mw.t_M_z[i, j + c] - mw.GL_z[j]) * on_off.multi3;
+                                mw.M_x[i] = (mw.t_M_x[i, f + c] - mw.GL_x[f]) * on_off.multi3;
+                                mw.M_y[i] = (mw.t_M_y[i, f + c] - mw.GL_y[f]) * on_off.multi3;
+                                mw.M_z[i] = (mw.t_M_z[i, f + c] - mw.GL_z[f]) * on_off.multi3;
                             }
                         }
                         else
@@ -2751,9 +2760,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.M_max; i++)
                             {
-                                mw.M_x[i] = mw.t_M_x[i, j + c];
-                                mw.M_y[i] = mw.t_M_y[i, j + c];
-                                mw.M_z[i] = mw.t_M_z[i, j + c];
+                                mw.M_x[i] = mw.t_M_x[i, f + c];
+                                mw.M_y[i] = mw.t_M_y[i, f + c];
+                                mw.M_z[i] = mw.t_M_z[i, f + c];
                             }
                         }
                     }
@@ -2762,7 +2771,7 @@ namespace wallstat1
                         if (on_off.Relative && mw.traj == 1)
                         {
                             i = 1;
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
                                 mw.M_y[i] = mw.t_y[i, 1] - mw.GL_y[1];
@@ -2774,9 +2783,9 @@ namespace wallstat1
                             i = 1;
                             for (i = 1; i <= mw.EleInc; i++)
                             {
-                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
-                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
-                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
+                                mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[f];
+                                mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[f];
+                                mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[f];
                             }
                         }
                         i = 1;
