@@ -13,6 +13,8 @@ namespace GLSharp
     public class BitmapCharGlyph : BitmapGlyph
     {
         private DisplayList displayList;
+        // Number of live instances sharing displayList; the array itself is shared with copies.
+        private int[] displayListRefCount = new int[] { 1 };
 
         /// <summary>
         /// 文字に対応するディスプレイリストを取得します。
@@ -101,6 +103,8 @@ namespace GLSharp
                 throw new ArgumentException("元となるインスタンスが既に破棄されています。");
             // Both instances now refer to one display list object.
             this.displayList = bg.displayList;
+            this.displayListRefCount = bg.displayListRefCount;
+            System.Threading.Interlocked.Increment(ref this.displayListRefCount[0]);
             bg.OriginalMetrics.CopyTo(this.originalMetrics);
             bg.Metrics.CopyTo(this.metrics);
         }
@@ -457,8 +461,10 @@ namespace GLSharp
         }
         public override void Dispose()
         {
-            // The display list may be shared with copies made by the copy constructor.
-            displayList.Dispose();
+            // The display list may be shared with copies made by the copy constructor, so it is
+            // deleted only when the last sharing instance is disposed.
+            if (!IsDisposed && System.Threading.Interlocked.Decrement(ref displayListRefCount[0]) == 0)
+                displayList.Dispose();
             base.Dispose();
         }
     }
