@@ -82,6 +82,8 @@ namespace GLSharp
 			float temp2 = (float)Math.Log(height, 2);
 			float temp3 = temp - (int)(temp);
 			float temp4 = temp2 - (int)(temp2);
+			this.width = width;
+			this.height = height;
 			if(temp3 > 0 || temp4 > 0)
 			{
 				// いずれかの値が、2の累乗ではないので、テクスチャサイズを修正する。
