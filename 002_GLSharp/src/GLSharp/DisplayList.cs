@@ -94,7 +94,7 @@ namespace GLSharp
 		public void ReGenList( Model model, IRenderingParams renderingParams, ListMode listMode )
 		{
 			// The old list is deleted before the new one is created, so its number may be reused.
-			GL.DeleteLists( displayListNumber, 1 );
+			if( !disposed ) GL.DeleteLists( displayListNumber, 1 );
 			displayListNumber = GenList( model, renderingParams, listMode );
 			// Clears the disposed flag so that a disposed object becomes usable again after
 			// regeneration.
@@ -108,7 +108,7 @@ namespace GLSharp
 		public void ReGenList( UInt32 displayListNumber )
 		{
 			// This object takes ownership of the given number, and later Dispose calls delete it.
-			GL.DeleteLists( this.displayListNumber, 1 );
+			if( !disposed ) GL.DeleteLists( this.displayListNumber, 1 );
 			this.displayListNumber = displayListNumber;
 			disposed = false;
 		}
