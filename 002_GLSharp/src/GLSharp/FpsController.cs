@@ -246,6 +246,7 @@ namespace GLSharp
             reportProgressEvent.Reset();
 
             fpsTimer.Start();
+            currentFrameTime = fpsTimer.ElapsedMilliseconds;
             while ( !bgwLoop.CancellationPending )
             {
                 // 루프에서 TargetScene이나 Context가 Null 이면 바로 bgwLoop를 종료시킨다.
@@ -478,6 +479,7 @@ namespace GLSharp
             if ( bgwLoop.IsBusy )
             {
                 bgwLoop.CancelAsync();
+                Resume();
             }
         }
 
