@@ -389,7 +389,7 @@ namespace GLSharp
             this.lastError = win32.JoyGetThreshold(id, ref trh);
             // The result is the raw threshold divided by the half-span from GetCaps, and it is
             // computed even when lastError is not NoError.
-            return trh / caps.xMax;
+            return (float)trh / caps.xMax;
         }
 
         /// <summary>
@@ -1825,7 +1825,7 @@ namespace GLSharp
 
             // The active texture unit has to be selected before the pointer call, because the
             // texture coordinate pointer applies to the unit that is current.
-            GL.ActiveTexture(this.textureUnit);
+            GL.ClientActiveTexture(this.textureUnit);
             GL.TexCoordPointer<float>(this.data.GetLength(1), OpenTK.Graphics.OpenGL.TexCoordPointerType.Float, this.dataStride, this.data);
         }
 
@@ -1847,7 +1847,7 @@ namespace GLSharp
 
             // The unit is selected before the bind and the pointer call so that this buffer's
             // coordinates go to textureUnit. The active unit is left changed after the call.
-            GL.ActiveTexture(this.textureUnit);
+            GL.ClientActiveTexture(this.textureUnit);
             this.buffObj.Bind();
             GL.TexCoordPointer(this.buffObj.DataSize, OpenTK.Graphics.OpenGL.TexCoordPointerType.Float, this.dataStride, IntPtr.Zero);
         }
