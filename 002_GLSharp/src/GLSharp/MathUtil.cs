@@ -216,7 +216,7 @@ namespace GLSharp
 			Single distance2 = Vector.Dot( normal, subedPoint );
 			
 			// 平面に対し別々の方向にあるか平面上にあればtrue
-			if( distance1 * distance2 <= 0 ) return true;
+			if( distance1 * distance2 <= 0 ) return IntersectionOfPolygonAndLineSegment( lineStart, lineEnd, p0, p1, p2 ) != null;
 			else return false;
 		}
 		
@@ -243,7 +243,7 @@ namespace GLSharp
 			Single distance2 = Vector.Dot( normal, subedPoint );
 			
 			// 平面に対し別々の方向にあるか平面上にあればtrue
-			if( distance1 * distance2 <= 0 ) return true;
+			if( distance1 * distance2 <= 0 ) return IntersectionOfPolygonAndLineSegment( lineStart, lineEnd, p0, p1, p2, p3 ) != null;
 			else return false;
 		}
 		
