@@ -287,7 +287,7 @@ namespace GLSharp
                     vertex = primitives[s].vertexIndex[k];
                     // A vertex used twice in one primitive is counted twice here, and it is stored
                     // twice in the fill pass, so the counts stay consistent.
-                    vpConnectLen[vertex]++;
+                    if (primitives[s].vertexIndex.Length >= 3) vpConnectLen[vertex]++;
                 }
             // 配列の長さを確保する。
             for (v = 0; v < vpConnect.Length; v++)
@@ -306,9 +306,8 @@ namespace GLSharp
             for (p = from; p <= to; p++)
             {
                 vpIndex = primitives[p].vertexIndex.Length;
-                // The counting pass above also counts lines and points, but only primitives with
-                // three or more corners are stored. Slots left over for lines and points keep
-                // their default value of 0, which is a primitive index.
+                // Like the counting pass above, only primitives with three or more corners are
+                // stored, so every slot is filled.
                 if (vpIndex >= 3)
                 {
                     for (k = 0; k < vpIndex; k++)
@@ -1443,7 +1442,8 @@ namespace GLSharp
                     int mat2 = (prim2.material < 0) ? -1 : prim2.material;
 
                     // Vectorのセットで使用するループ内のサイクル数。(4->"0", 3->"1"...)
-                    return (((mat1 - mat2 + 10) * 100) + prim1.vertexIndex.Length - prim2.vertexIndex.Length);
+                    if (mat1 != mat2) return mat1.CompareTo(mat2);
+                    return prim1.vertexIndex.Length.CompareTo(prim2.vertexIndex.Length);
                 });
         }// end of function Mesh::SortPrimitives
 
@@ -2783,7 +2783,7 @@ namespace GLSharp
                                 GL.Vertex3(vertexes[vIndex]);
 
                                 vIndex = primitives[s].vertexIndex[0];
-                                GL.Normal3(primitives[s].vertexNormal[0]);
+                                GL.Normal3(primitives[s].faceNormal);
                                 GL.Vertex3(vertexes[vIndex]);
 
                                 if (s >= nPrimitive - 1) break;
