@@ -163,6 +163,8 @@ namespace GLSharp
 			Material[] mt = null;
 			MeshModel basicMesh = this;
 
+			try
+			{
 			// ファイルを開く
 			if (assembly != null)
 			{
@@ -291,9 +293,12 @@ namespace GLSharp
 				}
 			}
 
-			sr.Close();
+			}
+			finally
+			{
 			if (sr != null) sr.Close();
 			if (assembly == null) Environment.CurrentDirectory = bkCurrent;
+			}
 
 			FinalizeLoading();
 
@@ -1270,8 +1275,9 @@ namespace GLSharp
 						for (int j = 0; j < count; j++)
 						{
 							matrixStac.Pop();
-							depthCount = depthStac.Pop();
+							if (j > 0) depthStac.Pop();
 						}
+						depthCount = depthStac.Peek();
 					}
 				}
 			}
@@ -1317,7 +1323,7 @@ namespace GLSharp
 			                        mat.AmbientRatio,
 									mat.EmissionRatio,
 									mat.SpecularRatio,
-									mat.shininess
+									mat.shininess / 1.28f
             );
 
 			if (mat.texture != null)
@@ -1483,13 +1489,13 @@ namespace GLSharp
 
 				if (prim.vertexColor != null)
 				{
-					UInt32 rgba = (UInt32)(prim.vertexColor[0][0] * 255) +
-						((UInt32)(prim.vertexColor[0][1] * 255) << 8) +
-						((UInt32)(prim.vertexColor[0][2] * 255) << 16) +
-						((UInt32)(prim.vertexColor[0][3] * 255) << 24);
+					UInt32 rgba = (UInt32)(prim.vertexColor[prim.vertexColor.Length - 1][0] * 255) +
+						((UInt32)(prim.vertexColor[prim.vertexColor.Length - 1][1] * 255) << 8) +
+						((UInt32)(prim.vertexColor[prim.vertexColor.Length - 1][2] * 255) << 16) +
+						((UInt32)(prim.vertexColor[prim.vertexColor.Length - 1][3] * 255) << 24);
 
 					sw.Write(" COL(" + rgba);
-					for (int u = 1; u < prim.vertexColor.Length; u++)
+					for (int u = prim.vertexColor.Length - 2; u >= 0; u--)
 					{
 						rgba = (UInt32)(prim.vertexColor[u][0] * 255) +
 							((UInt32)(prim.vertexColor[u][1] * 255) << 8) +
