@@ -21,7 +21,7 @@ namespace GLSharp
         public static Mesh Tessellate(IntPtr hdc, System.Drawing.Font font, float size, float extrusion, char c,
             bool createBackAndSideFaces, bool setTextureUVCoords, Material material, out GlyphMetricsFloat gmf)
         {
-            // The contour is fetched before the switch, so GDI is queried even for whitespace
+            // The contour is fetched before the switch, so GDI is queried even for space
             // characters. That is also where gmf receives its metrics.
             Contour[] contour = GetGlyphShape(hdc, font, size, c, numCurveSplit, out gmf);
             Mesh mesh = null;
@@ -215,6 +215,12 @@ namespace GLSharp
         public static Contour[] GetGlyphShape(IntPtr hdc, System.Drawing.Font f, float size, char c,
             int curveSplitNum, out GlyphMetricsFloat gmf)
         {
+            // Line breaks have no outline and no metrics.
+            if (c == '\r' || c == '\n')
+            {
+                gmf = new GlyphMetricsFloat();
+                return new Contour[0];
+            }
             // Outlines are read from a 10000-unit copy of the font, which keeps the fixed-point
             // coordinates from GDI precise. scale brings them back to size. For example, size 1
             // gives a factor of 0.0001.
@@ -235,7 +241,11 @@ namespace GLSharp
             {
                 // Whitespace returns no outline. Only the metrics are read, and the box is built
                 // from the advance and from size.
+                IntPtr spaceHfont = drawingFont.ToHfont();
+                IntPtr oldSpaceHfont = win32.SelectObject(hdc, spaceHfont);
                 win32.GetGlyphOutline(hdc, c, GetGlyphOutlineFormat.METRICS, out glyphMetrics, 0, IntPtr.Zero, ref mat);
+                win32.SelectObject(hdc, oldSpaceHfont);
+                win32.DeleteObject(spaceHfont);
                 gmf.cellIncX = glyphMetrics.cellIncX * scale2;
                 gmf.cellIncY = glyphMetrics.cellIncY * scale2;
                 gmf.glyphOrigin.x = (float)glyphMetrics.glyphOrigin.x * scale2;
