@@ -15,6 +15,10 @@ namespace GLSharp {
         /// </summary>
         private DisplayList displayList;
         /// <summary>
+        /// ディスプレイリストを共有しているインスタンスの数。
+        /// </summary>
+        private int[] shareCount;
+        /// <summary>
         /// 文字のポリゴン化の際の精度。文字がポリゴン化される際、与えられた精度でウエイブ（図形輪郭線）が近似される。<br></br>
         /// 指定できる精度は x = (0 &lt;= x &lt;= 0.275) 。<br></br>
         /// これは曲線の曲率の境界にある輪郭線の最大距離を計測する単位である（単位はデバイスユニット）。<br></br>
@@ -75,9 +79,7 @@ namespace GLSharp {
         /// <param name="hDC">LPGLFONTに出力表示する対象に関係するデバイスコンテクストハンドル。</param>
         public PolygonCharGlyph(char c, PolygonGlyphFont glyphFont, IntPtr hDC)
             : base(c, glyphFont.size, glyphFont.font.GdiVerticalFont, glyphFont.extrusion, c == '\n', char.IsControl(c)) {
-            // At this point deviation and format still hold their default values, so the deviation
-            // and format inside glyphFont are not used here.
-            Initialize(hDC, c, glyphFont.font, glyphFont.size, glyphFont.extrusion, this.deviation, this.format);
+            Initialize(hDC, c, glyphFont.font, glyphFont.size, glyphFont.extrusion, glyphFont.deviation, glyphFont.format);
         }
 
         /// <summary>
@@ -95,6 +97,7 @@ namespace GLSharp {
             this.format = format;
             // The name comes from this.character, which the base constructor has already set.
             displayList = new DisplayList(this.character.ToString());
+            shareCount = new int[] { 1 };
 
             IntPtr font2 = font.ToHfont();
             // The font is selected into the device context only for the outline call and then
@@ -145,9 +148,11 @@ namespace GLSharp {
                 throw new ArgumentException("元となるインスタンスが既に破棄されています。");
             this.deviation = pg.deviation;
             this.format = pg.format;
-            // The display list is shared with the source glyph, so disposing any one copy deletes
-            // the list for all of them.
+            // The display list is shared with the source glyph; it is deleted when the last
+            // copy sharing it is disposed.
             this.displayList = pg.displayList; // DLは共有とすることでメモリ節約
+            this.shareCount = pg.shareCount;
+            this.shareCount[0]++;
             this.originalMetrics = (Metrics)pg.originalMetrics.Clone();
             this.metrics = (Metrics)pg.metrics.Clone();
         }
@@ -175,8 +180,9 @@ namespace GLSharp {
         }
 
         public override void Dispose() {
-            // This also disposes the display list shared with clones made from this glyph.
-            displayList.Dispose();
+            // The shared display list is disposed only when no other copy still uses it.
+            if (!IsDisposed && --shareCount[0] == 0)
+                displayList.Dispose();
             base.Dispose();
         }
     }
