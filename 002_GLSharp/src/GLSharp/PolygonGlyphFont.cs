@@ -91,9 +91,8 @@ namespace GLSharp {
             int hc = this.font.FontFamily.Name.GetHashCode();
             hc ^= this.font.Style.GetHashCode();
             hc ^= this.font.GdiVerticalFont ? 15 : 0;
-            // The Font's own hash is included, so equal-comparing fonts built from different Font
-            // objects may hash differently and miss the cache.
-            hc ^= this.font.GetHashCode() << 5;
+            // Only the fields compared in Equals are hashed, so equal-comparing fonts hash alike.
+            hc ^= this.format.GetHashCode() << 5;
             hc ^= this.deviation.GetHashCode();
             return hc;
         }
