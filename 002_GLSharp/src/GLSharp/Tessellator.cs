@@ -180,10 +180,11 @@ namespace GLSharp
 				for(int i = 0; i< contour[j].vertexes.Count; i++)
 				{
 					double[] threeVerts = contour[j].vertexes[i];
-					// Both the location and the data pointer are the raw array, but VertexGLDraw
-					// reads the data as a GCHandle pointer. Only combine-created vertices from
-					// CombineGLDraw arrive in that form.
-					Glu.TessVertex(tessObj, threeVerts, threeVerts);
+					// The location is the raw array, and the data pointer is a GCHandle pointer
+					// to it, which is the form VertexGLDraw reads.
+					GCHandle gch = GCHandle.Alloc(threeVerts, GCHandleType.Pinned);
+					gchCollection.Add(gch);
+					Glu.TessVertex(tessObj, threeVerts, GCHandle.ToIntPtr(gch));
 				}
 	    		Glu.TessEndContour(tessObj);
 			}
@@ -495,9 +496,7 @@ namespace GLSharp
 		                                         [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0, SizeConst = 4)] float[] weight,
 		                                         ref IntPtr outData)
 		{
-			// This emits the new point while the display list is compiling, in addition to passing
-			// it back as outData.
-			GL.Vertex3(coordinates);
+			// The new point is passed back as outData, and GLU emits it through VertexGLDraw.
 			
 			GCHandle gch = GCHandle.Alloc(coordinates, GCHandleType.Pinned);
 			gchCollection.Add(gch);
