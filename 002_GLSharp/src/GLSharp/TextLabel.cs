@@ -473,6 +473,8 @@ namespace GLSharp {
             tl.charList = ArrayCloner.CloneCloneable<Glyph>(charList);
             tl.lineMetrics = ArrayCloner.CloneCloneable<Metrics>(lineMetrics);
             tl.textMetrics = (Metrics)textMetrics.Clone();
+            tl.offset = (float[])offset.Clone();
+            tl.offsetToOrigin = (float[])offsetToOrigin.Clone();
 
             return tl;
         }
