@@ -75,9 +75,9 @@ namespace GLSharp
                 while (current <= target.Count)
                 {
                     current = GetNextCahrGlyph<T>(target, current, out glyph);
-                    // The single-line branch stops on -1 only; a trailing run of non-glyph items
-                    // returns list.Count with a null glyph.
-                    if (current == -1) { break; }
+                    // Tests glyph, which covers both the -1 return and a trailing run of non-glyph
+                    // items returning list.Count with a null glyph.
+                    if (glyph == null) { break; }
 
                     glyph.Layout();
 
@@ -163,7 +163,7 @@ namespace GLSharp
                 while (current <= target.Count)
                 {
                     current = GetNextCahrGlyph<T>(target, current, out glyph);
-                    // Unlike the single-line loop this tests glyph, which also covers the trailing
+                    // Like the single-line loop this tests glyph, which also covers the trailing
                     // non-glyph case.
                     if (glyph == null) { break; }
 
@@ -280,7 +280,7 @@ namespace GLSharp
 
                 // Text ending in a break adds one more empty line; otherwise the last line's
                 // descent below its baseline is added.
-                if (!preGlyph.BreakLine)
+                if (preGlyph == null || !preGlyph.BreakLine)
                     textMetrics.blackBoxY -= minBaseLine;
                 else
                     textMetrics.blackBoxY += preGlyph.CellHeight * lineMul;
