@@ -562,10 +562,9 @@ namespace GLSharp
                 //
                 if (!sizeNpotEnabled)
                 {
-                    // The pixel type is fixed at UnsignedByte for the scaling call, even when
-                    // pixelType holds some other type.
+                    // The scaling call uses the same pixel type as the upload.
                     Texture2D.CheckSizeAndScale<T>(ref image, this.pixelFormat, ref this.width, ref this.height,
-                        numCompornents, PixelType.UnsignedByte);
+                        numCompornents, this.pixelType);
                 }
 
                 // 作成可能かどうか確認します。
@@ -637,7 +636,7 @@ namespace GLSharp
                 if (!sizeNpotEnabled)
                 {
                     Texture2D.CheckSizeAndScale<T>(ref image, this.pixelFormat, ref this.width, ref this.height,
-                        numCompornents, PixelType.UnsignedByte);
+                        numCompornents, this.pixelType);
                 }
 
                 // 作成可能かどうか確認します。
@@ -703,7 +702,7 @@ namespace GLSharp
                 if (!sizeNpotEnabled)
                 {
                     Texture2D.CheckSizeAndScale<T>(ref image, this.pixelFormat, ref this.width, ref this.height,
-                        numCompornents, PixelType.UnsignedByte);
+                        numCompornents, this.pixelType);
                 }
                 
 
