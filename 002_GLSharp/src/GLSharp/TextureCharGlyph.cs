@@ -21,6 +21,7 @@ namespace GLSharp
         private Texture2D texture;
         private float[][] coords;
         private float[][] texCoords;
+        private int[] textureRefs;
 
         #endregion
 
@@ -59,6 +60,8 @@ namespace GLSharp
             // refused.
             if (tg.IsDisposed) throw new ArgumentException("元となるインスタンスが既に破棄されています。");
             this.texture = tg.texture;
+            this.textureRefs = tg.textureRefs;
+            if (this.textureRefs != null) this.textureRefs[0]++;
             tg.originalMetrics.CopyTo(this.originalMetrics);
             this.texCoords = ArrayCloner.Clone<float>(tg.texCoords);
             this.Resize(size);
@@ -93,7 +96,7 @@ namespace GLSharp
             {
                 this.originalMetrics.Scale(1.0f / max.Height);    // 念のため
                 // A line-break glyph moves the pen down one line, by -size on Y.
-                if (this.BreakLine) this.originalMetrics.cellY = -this.size;
+                if (this.BreakLine) this.originalMetrics.cellY = -1.0f;
                 this.originalMetrics.CopyTo(this.metrics);
                 this.metrics.Scale(size);
                 return;
@@ -196,6 +199,7 @@ namespace GLSharp
 
             #region MipMap作成
             // MipMap作成
+            this.textureRefs = new int[] { 1 };
 
             int mipmapLevel = 0;
             // Mipmap levels and GL_CLAMP_TO_EDGE both need OpenGL 1.2 or later.
@@ -568,16 +572,16 @@ namespace GLSharp
         }
 
         /// <summary>
-        /// Sets a new display size from the normalised metrics. Glyphs without a texture keep the
-        /// unscaled metrics and have no quad.
+        /// Sets a new display size from the normalised metrics. Glyphs without a texture have
+        /// no quad.
         /// </summary>
         private void Resize(float size)
         {
             this.size = size;
             this.originalMetrics.CopyTo(this.metrics);
+            this.metrics.Scale(size);   // 大きさを設定
             if (this.texture == null) return;
 
-            this.metrics.Scale(size);   // 大きさを設定
 
             float left = this.metrics.originX;
             float right = left + this.metrics.blackBoxX;
@@ -724,8 +728,8 @@ namespace GLSharp
         public override void ResetMetrics()
         {
             this.originalMetrics.CopyTo(this.metrics);
-            if (this.texture == null) return;
             this.metrics.Scale(this.size);
+            if (this.texture == null) return;
         }
 
         #endregion
@@ -736,7 +740,8 @@ namespace GLSharp
         {
             base.Dispose();
             // The texture may be shared by clones made through the copy constructor.
-            if (this.texture != null) this.texture.Dispose();
+            if (this.texture != null && this.textureRefs != null && --this.textureRefs[0] == 0) this.texture.Dispose();
+            this.textureRefs = null;
         }
 
         #endregion
