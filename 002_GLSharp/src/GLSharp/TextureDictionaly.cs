@@ -59,8 +59,10 @@ namespace GLSharp
 							if(RenderingContext.GetContext(wgl.GetCurrentContext()).SupportsExtension("GL_EXT_texture_filter_anisotropic"))
 							{
 								// Trilinear minification is set together with the anisotropy
-								// level, and both act on the texture currently bound to Texture2D.
-								GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter,  (int)TextureMinFilter.LinearMipmapLinear); 
+								// level when mipmaps are built, and both act on the texture
+								// currently bound to Texture2D.
+								if(buildMipMaps)
+									GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter,  (int)TextureMinFilter.LinearMipmapLinear); 
 								GL.TexParameter(TextureTarget.Texture2D, (TextureParameterName)ExtTextureFilterAnisotropic.TextureMaxAnisotropyExt,  anisotropicFilterParram);
 							}
 						}
