@@ -39,14 +39,13 @@ namespace GLSharp
         /// <param name="mode">描画する表面のモード、三角面、ワイヤ、点</param>
         public void Draw(OpenTK.Graphics.OpenGL.PolygonMode mode)
         {
-            // mode is tested as bit flags. A value that combines Fill, Line and Point bits can
-            // draw more than one pass, and each pass is drawn in the fixed order faces, edges,
-            // points.
-            if ((mode & OpenTK.Graphics.OpenGL.PolygonMode.Fill) == OpenTK.Graphics.OpenGL.PolygonMode.Fill)
+            // mode is compared as a single value. Fill draws faces, Line draws edges and Point
+            // draws points.
+            if (mode == OpenTK.Graphics.OpenGL.PolygonMode.Fill)
                 DrawPolygons();
-            if ((mode & OpenTK.Graphics.OpenGL.PolygonMode.Line) == OpenTK.Graphics.OpenGL.PolygonMode.Line)
+            if (mode == OpenTK.Graphics.OpenGL.PolygonMode.Line)
                 DrawLines();
-            if ((mode & OpenTK.Graphics.OpenGL.PolygonMode.Point) == OpenTK.Graphics.OpenGL.PolygonMode.Point)
+            if (mode == OpenTK.Graphics.OpenGL.PolygonMode.Point)
                 DrawPoints();
         }
         /// <summary>
