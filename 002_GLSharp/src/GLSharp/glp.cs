@@ -184,11 +184,15 @@ using System;
                         {
                             get
                             {
-                                int param;
-                                GL.GetInteger(GetPName.LightModelAmbient, out param);
-                                return (param != 0);
+                                int[] param = new int[4];
+                                GL.GetInteger(GetPName.LightModelAmbient, param);
+                                return (param[0] != 0);
                             }
-                            set { GL.LightModel(LightModelParameter.LightModelAmbient, value ? 1 : 0); }
+                            set
+                            {
+                                float v = value ? 1f : 0f;
+                                GL.LightModel(LightModelParameter.LightModelAmbient, new float[] { v, v, v, v });
+                            }
                         }
                         public static bool DepthTest
                         {
