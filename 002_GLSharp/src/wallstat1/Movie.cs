@@ -544,18 +544,15 @@ namespace wallstat1
         //フレームバッファの内容をビットマップに変換する
         public static Bitmap CaptureBufferAsBitmap(int x, int y, int width, int height)
         {
-            // Three bytes per pixel with an alignment of 1, so rows are tightly packed. The
-            // Format24bppRgb stride, though, is padded to 4 bytes; the packed layout matches it
-            // only when width*3 is a multiple of 4, as it is for 640 and 800.
-            int size = width * height;
+            // Three bytes per pixel, with rows padded to 4 bytes as in the Format24bppRgb stride.
             int bpp = 3;//bytes per pixel
 
-            byte[] pixels = new byte[size * bpp];
+            byte[] pixels = new byte[((width * bpp + 3) & ~3) * height];
 
             // This reads the front buffer, so it takes what was last shown. The Refresh calls
             // before capturing are what put the current frame there.
             GL.ReadBuffer(ReadBufferMode.Front);
-            GL.PixelStore(PixelStoreParameter.UnpackAlignment, 1);
+            GL.PixelStore(PixelStoreParameter.PackAlignment, 4);
             GL.ReadPixels(x, y, width, height,
                 OpenTK.Graphics.OpenGL.PixelFormat.Bgr,
                 OpenTK.Graphics.OpenGL.PixelType.UnsignedByte,
@@ -876,7 +873,7 @@ namespace wallstat1
             {
                 if (on_off.Relative && mw.traj == 1)
                 {
-                    for (i = 1; i <= mw.M_max; i++)
+                    for (i = 1; i <= mw.EleInc; i++)
                     {
 
                         mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
@@ -888,8 +885,7 @@ namespace wallstat1
                 {
                     for (i = 1; i <= mw.EleInc; i++)
                     {
-                        // Initial positions are shifted by the current ground motion. Here the
-                        // loop runs to EleInc, whereas the relative branch runs to M_max.
+                        // Initial positions are shifted by the current ground motion.
                         mw.M_x[i] = mw.t_x[i, 1] + mw.GL_x[j];
                         mw.M_y[i] = mw.t_y[i, 1] + mw.GL_y[j];
                         mw.M_z[i] = mw.t_z[i, 1] + mw.GL_z[j];
@@ -1026,7 +1022,7 @@ namespace wallstat1
                 {
                     if (on_off.Relative && mw.traj == 1)
                     {
-                        for (i = 1; i <= mw.M_max; i++)
+                        for (i = 1; i <= mw.EleInc; i++)
                         {
 
                             mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
@@ -1188,7 +1184,7 @@ namespace wallstat1
                     {
                         if (on_off.Relative && mw.traj == 1)
                         {
-                            for (i = 1; i <= mw.M_max; i++)
+                            for (i = 1; i <= mw.EleInc; i++)
                             {
 
                                 mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
@@ -1740,7 +1736,7 @@ namespace wallstat1
              {
                  if (on_off.Relative && mw.traj == 1)
                  {
-                     for (i = 1; i <= mw.M_max; i++)
+                     for (i = 1; i <= mw.EleInc; i++)
                      {
 
                          mw.M_x[i] = mw.t_x[i, 1] - mw.GL_x[1];
