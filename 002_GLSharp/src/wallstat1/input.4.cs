@@ -15,7 +15,7 @@ namespace wallstat1 {
         public static void xmlwall(string flame_file)
         {
             // ct numbers the new wall types registered during this call; it starts at 0 on every
-            // call, so new IDs restart at 5501 each time.
+            // call and skips IDs already present in the loaded type table.
             int j, ct = 0;
             string word = "";
             int kk, ii, dd;
@@ -224,6 +224,10 @@ namespace wallstat1 {
                     else
                     {
                         ct++;
+                        for (kk = 1; kk <= mw.parm_N; kk++)
+                        {
+                            if (mw.parm_id[kk] == 5500 + ct) { ct++; kk = 0; }
+                        }
                         // An unknown name gets ID 5500+ct. The row appended to parm.csv uses 1.2t,
                         // 3.8t and 4.2t as its three scaled values, e.g. t = 2.5 gives 3.000,
                         // 9.500 and 10.500. The table is then reloaded so that a later wall with
@@ -397,13 +401,12 @@ namespace wallstat1 {
                                 beam_flag = true;
                                 break;
                             }
-                            // beam_h_up is set inside the loop, so with no members (SprInc = 0) it
-                            // keeps its value from the previous opening.
-                            if (beam_flag == true) beam_h_up = mw.z[mw.S_i[beam_id]];
-                            else
-                            {
-                                beam_h_up = flr[int.Parse(op_nl[j].InnerXml)];
-                            }
+                        }
+                        // beam_h_up is set after the search from its result.
+                        if (beam_flag == true) beam_h_up = mw.z[mw.S_i[beam_id]];
+                        else
+                        {
+                            beam_h_up = flr[int.Parse(op_nl[j].InnerXml)];
                         }
 
                         beam_id = 0;
@@ -418,12 +421,11 @@ namespace wallstat1 {
                                 beam_flag = true;
                                 break;
                             }
-                            if (beam_flag == true) beam_h_low = mw.z[mw.S_i[beam_id]];
-                            else
-                            {
-                                beam_h_low = flr[int.Parse(op_nl[j].InnerXml) - 1];
-                            }
-
+                        }
+                        if (beam_flag == true) beam_h_low = mw.z[mw.S_i[beam_id]];
+                        else
+                        {
+                            beam_h_low = flr[int.Parse(op_nl[j].InnerXml) - 1];
                         }
 
                         //ヘッダー位置がスパンの終端から20cm以下にある場合が見つかったので、対応する。
