@@ -9,16 +9,15 @@ namespace wallstat1 {
             // The file is read in the system's ANSI code page, so the wall file must be saved in
             // that encoding and not as UTF-8 with non-ASCII text.
             StreamReader st_r = new StreamReader(wall_file, System.Text.Encoding.Default);
-            // The counter only goes up for lines read at the top of the loop. A line read after a
-            // '#' line is not counted, so reported line numbers can fall behind the real ones.
+            // The counter goes up for every line read at the top of the loop, so reported line
+            // numbers follow the real ones.
             int line = 0;
             while (st_r.Peek() > -1) {
                 line++;
                 string[] wall_all = st_r.ReadLine().Split(',');
-                // Only the one line after a '#' line is read in its place. Two '#' lines in a row
-                // leave the second one to be parsed as data.
-                if (wall_all[0].ToCharArray()[0] == '#') {
-                    wall_all = st_r.ReadLine().Split(',');
+                // A blank line or a line starting with '#' is skipped.
+                if (wall_all[0] == "" || wall_all[0].ToCharArray()[0] == '#') {
+                    continue;
                 }
 
                 // A short line is only reported and then skipped. Neither counter moves, so the
@@ -88,6 +87,7 @@ namespace wallstat1 {
                         // Walls without a type field are stored with zero in w_diag and w_zm.
                         mw.w_diag[mw.w_Inc] = 0;
                         mw.w_zm[mw.w_Inc] = 0;
+                        parm_type = 1;
                     }
 
                     // The loop runs over indices 1 to EleInc inclusive, matching the 1-based
@@ -417,8 +417,8 @@ namespace wallstat1 {
             while (st_r.Peek() > -1) {
                 line++;
                 string[] damper_all = st_r.ReadLine().Split(',');
-                if (damper_all[0].ToCharArray()[0] == '#') {
-                    damper_all = st_r.ReadLine().Split(',');
+                if (damper_all[0] == "" || damper_all[0].ToCharArray()[0] == '#') {
+                    continue;
                 }
                 // A short line is reported and skipped without moving d_Inc or SprInc.
                 if (damper_all.Length < 7) {
