@@ -11,9 +11,7 @@ namespace wallstat1
         public static void wall2(string wall_file)
         {
            
-            // ft keeps its value from the previous record when column 7 is empty, because line 73
-            // only runs on rows that have eight columns; a seven-column row also leaves ft
-            // unchanged.
+            // ft is set to 1 when column 7 is empty and on a seven-column row.
             int ft = 1;
             StreamReader sr = new StreamReader(wall_file, Encoding.Default);
 
@@ -23,16 +21,20 @@ namespace wallstat1
 
                 lin++;
 
-                string[] newline = sr.ReadLine().Split(',');
-                // A line starting with '#' is skipped by reading the next line in its place, so
-                // only one comment line in a row is skipped; a second one is parsed as data, and a
-                // '#' on the last line makes ReadLine return null and Split throw.
-                if (newline[0].Length > 0 && newline[0].ToCharArray()[0] == '#')
+                string line = sr.ReadLine();
+                // Lines starting with '#' are skipped by reading the next line in their place; if
+                // the file ends on comment lines, reading stops.
+                while (line != null && line.Length > 0 && line[0] == '#')
                 {
 
-                    newline = sr.ReadLine().Split(',');
+                    line = sr.ReadLine();
 
                 }
+                if (line == null)
+                {
+                    break;
+                }
+                string[] newline = line.Split(',');
                 // A short line only shows a message and is skipped without reserving slots, but
                 // lin still counts it, so later error messages report physical line numbers
                 // including skipped comment lines.
@@ -126,6 +128,7 @@ namespace wallstat1
                         mw.w2_ParmID[mw.w2_Inc] = int.Parse(newline[6]);
                         mw.w2_diag[mw.w2_Inc] = 0;
                         mw.w2_zm[mw.w2_Inc] = 0;
+                        ft = 1;
 
                     }
 
