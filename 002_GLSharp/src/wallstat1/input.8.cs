@@ -18,8 +18,7 @@ namespace wallstat1
 		public static void wall3(string wall_file)
 		{
 
-			// ztype is declared outside the loop, so a row with only seven fields reuses the value
-			// left by the last row that had an eighth field, or 1 if none has.
+			// ztype is 1 for a row with only seven fields.
 			int ztype = 1;
 
 			StreamReader wall_sr = new StreamReader(wall_file, System.Text.Encoding.Default);
@@ -31,10 +30,9 @@ namespace wallstat1
 				string wall_string = wall_sr.ReadLine();
 				string[] wall_word = wall_string.Split(',');
 
-				// A row whose first character is '#' is replaced by the very next line, which is
-				// then parsed as data. Only one line is skipped this way.
-				if (wall_word[0].ToCharArray()[0] == '#')
-					wall_word = wall_sr.ReadLine().Split(',');
+				// A row whose first character is '#' is skipped.
+				if (wall_word[0].StartsWith("#", StringComparison.Ordinal))
+					continue;
 
 				// Fields 0 to 5 are the two corner points X1,Y1,Z1 and X2,Y2,Z2, and field 6 is
 				// the parameter ID. An optional field 7 gives ztype.
@@ -84,6 +82,7 @@ namespace wallstat1
 						mw.w3_x1[mw.w3_Inc] = double.Parse(wall_word[0]); mw.w3_y1[mw.w3_Inc] = double.Parse(wall_word[1]); mw.w3_z1[mw.w3_Inc] = double.Parse(wall_word[2]);
 						mw.w3_x2[mw.w3_Inc] = double.Parse(wall_word[3]); mw.w3_y2[mw.w3_Inc] = double.Parse(wall_word[4]); mw.w3_z2[mw.w3_Inc] = double.Parse(wall_word[5]);
 						mw.w3_ParmID[mw.w3_Inc] = int.Parse(wall_word[6]);
+						ztype = 1;
 
 					}
 
