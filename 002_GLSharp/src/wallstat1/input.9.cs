@@ -200,11 +200,11 @@ namespace wallstat1
             sr_ext.Close();
 
             // Corner copies from adjacent panels that land on the same point are tied together
-            // with a type 11 spring (ParmID 903). Only nodes indexed from EleIntNow upward are
+            // with a type 11 spring (ParmID 903). Only nodes indexed above EleIntNow are
             // compared.
-            for (int i = EleIntNow; i < mw.EleInc; i++)
+            for (int i = EleIntNow + 1; i < mw.EleInc; i++)
             {
-                for (int j = i + 1; j < mw.EleInc; j++)
+                for (int j = i + 1; j <= mw.EleInc; j++)
                 {
                     if ((mw.x[j] - mw.x[i]) * (mw.x[j] - mw.x[i]) + (mw.y[j] - mw.y[i]) * (mw.y[j] - mw.y[i]) + (mw.z[j] - mw.z[i]) * (mw.z[j] - mw.z[i]) < 0.001)
                     {
@@ -228,11 +228,10 @@ namespace wallstat1
             {
                 a++;
                 string[] line_ele = sr_ki.ReadLine().Split(',');
-                // A leading '#' skips only that one line, and the line counter is not advanced for
-                // it.
-                if (line_ele[0].ToCharArray()[0] == '#') 
+                // A line starting with '#' is skipped.
+                if (line_ele[0].Length > 0 && line_ele[0].ToCharArray()[0] == '#') 
                 {
-                    line_ele = sr_ki.ReadLine().Split(',');
+                    continue;
                 }
                 if (line_ele.Length < 7)
                 { 
@@ -359,9 +358,9 @@ namespace wallstat1
             while (sr_ki.Peek() > -1)
             {
                 string[] line_ele = sr_ki.ReadLine().Split(',');
-                if (line_ele[0].ToCharArray()[0] == '#') 
+                if (line_ele[0].Length > 0 && line_ele[0].ToCharArray()[0] == '#') 
                 {
-                    line_ele = sr_ki.ReadLine().Split(',');
+                    continue;
                 }
                 if (line_ele.Length < 4)
                 {
@@ -422,9 +421,9 @@ namespace wallstat1
             while (sr_ki.Peek() > -1)
             {
                 string[] line_ele = sr_ki.ReadLine().Split(',');
-                if (line_ele[0].ToCharArray()[0] == '#') 
+                if (line_ele[0].Length > 0 && line_ele[0].ToCharArray()[0] == '#') 
                 {
-                    line_ele = sr_ki.ReadLine().Split(',');
+                    continue;
                 }
                 if (line_ele.Length < 4)
                 {
@@ -490,7 +489,7 @@ namespace wallstat1
 
             System.IO.StreamReader weight_sr = new System.IO.StreamReader(weight_file, System.Text.Encoding.Default);
             string[] line_weight = weight_sr.ReadLine().Split(',');
-            if (line_weight[0].ToCharArray()[0] == '#') 
+            if (line_weight[0].Length > 0 && line_weight[0].ToCharArray()[0] == '#') 
             {
                 line_weight = weight_sr.ReadLine().Split(',');
             }
@@ -613,7 +612,7 @@ namespace wallstat1
 
                 // Each floor level owns the nodes between the midpoints to its neighbouring
                 // elevations. With d = {0,3,6} and fl = 2, level 0 covers -0.0001 to 1.5 and level
-                // 1 covers 1.5 to 4.5. Level 2 covers everything above 4.5.
+                // 1 covers 1.5 to 4.5. Level 2 covers 4.5 and everything above.
                 for (int j = 1; j < mw.EleInc + 1; j++)
                 {
                     if (mw.z[j] > d[0] - 0.0001 && mw.z[j] < (d[0] + d[1]) / 2)
@@ -627,7 +626,7 @@ namespace wallstat1
                             Wkazu[i]++;
                         }
                     }
-                    if (mw.z[j] > (d[fl] + d[fl - 1]) / 2)
+                    if (mw.z[j] >= (d[fl] + d[fl - 1]) / 2)
                     {
                         Wkazu[fl]++;
                     }
@@ -654,7 +653,7 @@ namespace wallstat1
                             mw.mg[j] = w[i] / Wkazu[i];
                         }
                     }
-                    if (mw.z[j] > (d[fl] + d[fl - 1]) / 2)
+                    if (mw.z[j] >= (d[fl] + d[fl - 1]) / 2)
                     {
                         mw.mg[j] = w[fl] / Wkazu[fl];
                     }
