@@ -29,10 +29,9 @@ namespace wallstat1
             while (sr.Peek() > -1)
             {
                 string[] words = sr.ReadLine().Split(',');
-                // A row whose first field starts with '#' is replaced by the next line, and k is
-                // not advanced for it.
-                if (words[0].ToCharArray()[0] == '#')
-                    words = sr.ReadLine().Split(',');
+                // A row whose first field starts with '#' is skipped, and k is not advanced for it.
+                if (words[0].Length > 0 && words[0][0] == '#')
+                    continue;
 
                 // Rows with fewer than 13 fields are reported by row number. k still advances, so
                 // unit IDs of later rows keep counting every non-comment row.
