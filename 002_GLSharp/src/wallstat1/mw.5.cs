@@ -592,8 +592,8 @@ namespace wallstat1
 				// Each ratio is the distance between S and G divided by the elastic radius
 				// sqrt(KR/SL). For example, KR=200 and SLx=8 give a radius of 5, so an offset of
 				// 1.5 gives Rex = 0.3.
-				Rex[i] = Math.Abs(Sy[i] - Gy[i]) / Math.Sqrt(KR[i] / SLx[i]);
-				Rey[i] = Math.Abs(Sx[i] - Gx[i]) / Math.Sqrt(KR[i] / SLy[i]);
+				Rex[i] = SLx[i] < 0.0001 ? double.PositiveInfinity : Math.Abs(Sy[i] - Gy[i]) / Math.Sqrt(KR[i] / SLx[i]);
+				Rey[i] = SLy[i] < 0.0001 ? double.PositiveInfinity : Math.Abs(Sx[i] - Gx[i]) / Math.Sqrt(KR[i] / SLy[i]);
 			}
 		}
 
