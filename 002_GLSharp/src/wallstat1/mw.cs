@@ -317,8 +317,11 @@ namespace wallstat1
                     // comments sit above them.
                     if (tmp[0].ToCharArray()[0] == '#')
                     {
-                        tmp = sr_del.ReadLine().Split(',');
-                        default_line++;
+                        if (sr_del.Peek() > -1)
+                        {
+                            tmp = sr_del.ReadLine().Split(',');
+                            default_line++;
+                        }
                     }
                     else
                     {
@@ -345,7 +348,7 @@ namespace wallstat1
                 tmp = default1.Split(',');
                 // Only one comment line is skipped before each data line. A second consecutive
                 // comment line would be parsed as data.
-                if (tmp[0].ToCharArray()[0] == '#')
+                if (tmp[0].StartsWith("#"))
                 {
                     default1 = sr.ReadLine();
                     tmp = default1.Split(',');
@@ -364,7 +367,7 @@ namespace wallstat1
 
                     default2 = sr.ReadLine();
                     tmp = default2.Split(',');
-                    if (tmp[0].ToCharArray()[0] == '#')
+                    if (tmp[0].StartsWith("#"))
                     {
                         default2 = sr.ReadLine();
                         tmp = default2.Split(',');
@@ -401,7 +404,7 @@ namespace wallstat1
             {
                 default1 = sr.ReadLine();
                 tmp = default1.Split(',');
-                if (tmp[0].ToCharArray()[0] == '#')
+                if (tmp[0].StartsWith("#"))
                 {
                     default1 = sr.ReadLine();
                     tmp = default1.Split(',');
@@ -418,7 +421,7 @@ namespace wallstat1
 
                     default2 = sr.ReadLine();
                     tmp = default2.Split(',');
-                    if (tmp[0].ToCharArray()[0] == '#')
+                    if (tmp[0].StartsWith("#"))
                     {
                         default2 = sr.ReadLine();
                         tmp = default2.Split(',');
@@ -446,7 +449,7 @@ namespace wallstat1
                     }
 
                     // The third line is kept as raw text in default3 and not parsed here.
-                    default3 = sr.ReadLine();
+                    default3 = ReadDataLine(sr);
                 }
             }
 
@@ -454,7 +457,7 @@ namespace wallstat1
             {
                 default1 = sr.ReadLine();
                 tmp = default1.Split(',');
-                if (tmp[0].ToCharArray()[0] == '#')
+                if (tmp[0].StartsWith("#"))
                 {
                     default1 = sr.ReadLine();
                     tmp = default1.Split(',');
@@ -471,7 +474,7 @@ namespace wallstat1
 
                     default2 = sr.ReadLine();
                     tmp = default2.Split(',');
-                    if (tmp[0].ToCharArray()[0] == '#')
+                    if (tmp[0].StartsWith("#"))
                     {
                         default2 = sr.ReadLine();
                         tmp = default2.Split(',');
@@ -498,9 +501,9 @@ namespace wallstat1
                         }
                     }
 
-                    default3 = sr.ReadLine();
+                    default3 = ReadDataLine(sr);
                     // The fourth line is also kept unparsed, in default4.
-                    default4 = sr.ReadLine();
+                    default4 = ReadDataLine(sr);
                 }
             }
 
@@ -508,7 +511,7 @@ namespace wallstat1
             {
                 default1 = sr.ReadLine();
                 tmp = default1.Split(',');
-                if (tmp[0].ToCharArray()[0] == '#')
+                if (tmp[0].StartsWith("#"))
                 {
                     default1 = sr.ReadLine();
                     tmp = default1.Split(',');
@@ -525,7 +528,7 @@ namespace wallstat1
 
                     default2 = sr.ReadLine();
                     tmp = default2.Split(',');
-                    if (tmp[0].ToCharArray()[0] == '#')
+                    if (tmp[0].StartsWith("#"))
                     {
                         default2 = sr.ReadLine();
                         tmp = default2.Split(',');
@@ -552,15 +555,23 @@ namespace wallstat1
                         }
                     }
 
-                    default3 = sr.ReadLine();
-                    default4 = sr.ReadLine();
+                    default3 = ReadDataLine(sr);
+                    default4 = ReadDataLine(sr);
                     // The fifth line is split on commas and kept as separate strings in default5.
-                    default5 = sr.ReadLine().Split(',');
+                    default5 = ReadDataLine(sr).Split(',');
                 }
             }
 
             sr.Close();
 
+		}
+
+		private string ReadDataLine(StreamReader reader)
+		{
+			string line = reader.ReadLine();
+			if (line != null && line.StartsWith("#"))
+				line = reader.ReadLine();
+			return line;
 		}
 
 		/// <summary>
