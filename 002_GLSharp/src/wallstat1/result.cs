@@ -570,13 +570,14 @@ namespace wallstat1
                   while (sr.Peek() > -1)              // 読み込むデータがある間
                    {
                      j++;
-                     // Read_Nmax is updated before the limit check. When the limit is hit it ends
-                     // as 2001, and label3 shows 2001.
-                     mw.Read_Nmax = j;
-                     if(j >2000){
-                        MessageBox.Show("軌跡が2000を超えました");
+                     // Read_Nmax is updated after the limit check. When the limit is hit it ends
+                     // as 1500, and label3 shows 1500.
+                     if(j >1500){
+                        j--;
+                        MessageBox.Show("軌跡が1500を超えました");
                         break;
                      }
+                     mw.Read_Nmax = j;
 
                      stArray  = sr.ReadLine().Split(',');   // CSVファイルから1行を読み込む
                      mw.GL_x[j] = double.Parse(stArray[0]);
@@ -1050,11 +1051,12 @@ namespace wallstat1
             while (sr.Peek() > -1)              // 読み込むデータがある間
             {
                j++;
-               mw.Read_Nmax = j;
-               if(j >2000){
-                  MessageBox.Show("軌跡が2000を超えました");
+               if(j >1500){
+                  j--;
+                  MessageBox.Show("軌跡が1500を超えました");
                   break;
                }
+               mw.Read_Nmax = j;
 
                // The ground line is read and discarded. The ground motion of the first run is
                // kept.
