@@ -96,6 +96,24 @@ namespace wallstat1.Tests
 		}
 
 		[Fact]
+		public void SlopedWallWithoutTypeFieldPairsTheDefaultCorners()
+		{
+			input.init_array(10, 10);
+			double[,] n = { { 0, 0, 0 }, { 1, 1, 1 }, { 1, 1, 0 }, { 0, 0, 1 }, { 1, 0, 0 }, { 0, 1, 1 } };
+			for (int i = 0; i < 6; i++) { mw.x[i + 1] = n[i, 0]; mw.y[i + 1] = n[i, 1]; mw.z[i + 1] = n[i, 2]; }
+			mw.EleInc = 6; mw.SprInc = 0;
+			string f = Path.GetTempFileName();
+			try
+			{
+				File.WriteAllText(f, "0,0,0,1,1,1,525,2\r\n0,0,0,1,1,1,525\r\n");
+				input.wall(f);
+			}
+			finally { File.Delete(f); }
+			Assert.Equal(new[] { 5, 6 }, new[] { mw.S_i[2], mw.S_j[2] });   // type 2: (x2,y1,z1) to (x1,y2,z2)
+			Assert.Equal(new[] { 3, 4 }, new[] { mw.S_i[4], mw.S_j[4] });   // no type: (x2,y2,z1) to (x1,y1,z2)
+		}
+
+		[Fact]
 		public void FloorWeightsSpreadOverTheNodesOfEachFloorBand()
 		{
 			input.init_array(10, 10);
@@ -111,6 +129,14 @@ namespace wallstat1.Tests
 			finally { File.Delete(f); }
 			Assert.Equal(new[] { 15.0, 15, 20, 20, 20, 45, 45 }, mw.mg.Skip(1).Take(7));   // 1.5, the midpoint, belongs to the floor above
 			Assert.Equal(2, mw.floor_number);
+			mw.z[8] = 4.5; mw.EleInc = 8;   // and so does 4.5, the top midpoint
+			try
+			{
+				File.WriteAllText(f, "2\r\n0,3,6\r\n30,60,90");
+				input.add_weight(f);
+			}
+			finally { File.Delete(f); }
+			Assert.Equal(new[] { 30.0, 30, 30 }, new[] { mw.mg[6], mw.mg[7], mw.mg[8] });
 		}
 
 		[Fact]

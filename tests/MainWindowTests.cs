@@ -125,6 +125,13 @@ namespace wallstat1.Tests
 				Assert.Equal(45, func.fov);
 				Assert.Equal(0.5, mw.feq);
 			});
+			With(new[] { "default.ini" }, new[] { "3000,0.002,20\r\n-2,0.1,1,10,45,0,0,1\r\n# wind\r\n1,2\r\n" }, () =>
+			{
+				Assert.Empty(Start());
+				Assert.Equal("1,2", mw.default3);
+			});
+			With(new[] { "default.ini" }, new[] { "3000,0.002,20\r\n\r\n-2,0.1,1,10,45,0,0,1\r\n" }, () =>
+				Assert.Equal(new[] { "File Read Error Line:2" }, Start()));   // the blank line is read as the second line
 		}
 
 		[Fact]

@@ -105,6 +105,25 @@ namespace wallstat1.Tests
 			File.Delete(shot);
 			// The columns and beams in timber colour.
 			Assert.True(px.Count(Wood) > 2000, "members drawn: " + px.Count(Wood));
+			var glsControl = (Control)Get(movie, "glsControl1");
+			int w = glsControl.Width - 1, h = glsControl.Height;   // 3 bytes a pixel: rows padded to 4
+			Color[] narrow, wide;
+			using (var b = Movie.CaptureBufferAsBitmap(0, 0, w, h)) narrow = Read(b);
+			using (var b = Movie.CaptureBufferAsBitmap(0, 0, w + 1, h)) wide = Read(b);
+			Assert.Equal(narrow, wide.Where((c, i) => i % (w + 1) < w));
+		}
+
+		[Fact]
+		public void TrajectoryLongerThanTheStepArraysStopsAtTheirEnd()
+		{
+			string[] lines = File.ReadAllLines(Data + "movie.trj");   // 19 lines of model, then 19 a step
+			string trj = Path.GetTempFileName();
+			File.WriteAllLines(trj, lines.Take(19).Concat(Enumerable.Repeat(lines.Skip(19).Take(19), 1501).SelectMany(s => s)));
+			var res = new result();
+			forms.Add(res);
+			try { Assert.Equal(new[] { "軌跡が1500を超えました", "1500ステップ読み込みました" }, Answer(() => Click(res, "button1_Click"), trj)); }
+			finally { File.Delete(trj); }
+			Assert.Equal(1500, mw.Read_Nmax);
 		}
 
 		[Fact]
