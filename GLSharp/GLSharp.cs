@@ -366,7 +366,7 @@ namespace GLSharp
             // The relative value is scaled by the half-span computed in GetCaps. Example: xMax
             // 32767 and threshold 0.1 give 3276 once the fraction is truncated by the cast.
             uint trh = (uint)(max*threshold);
-            lastError = win32.JoyGetThreshold(id, ref trh);
+            lastError = win32.JoySetThreshold(id, trh);
 
             // The value written back is rebuilt from the integer threshold, so it is the nearest
             // value the device can represent rather than the exact input. Example: 3276 / 32767 is

@@ -141,6 +141,8 @@ namespace GLSharp
 			// 例外を確認
 			if (string.IsNullOrEmpty(mqoFilePath))
 				throw new ArgumentNullException("mqoFilePath");
+			if (options == null)
+				options = new MQOLoadingParams();
 
 			// 相対パス、絶対パス問題。読み込み中のみ、テンポラリに一時的にカレントディレクトリを変更する。
 			string bkCurrent = null;

@@ -62,13 +62,14 @@ namespace GLSharp
         {
             get
             {
-                if ( renderingTarget == null )
+                IGLSControl target = renderingTarget;
+                if ( target == null )
                 {
                     return null;
                 }
                 else
                 {
-                    return this.renderingTarget.RenderingControl;
+                    return target.RenderingControl;
                 }
             }
         }
@@ -81,13 +82,14 @@ namespace GLSharp
         {
             get
             {
-                if ( renderingTarget == null )
+                IGLSControl target = renderingTarget;
+                if ( target == null )
                 {
                     return null;
                 }
                 else
                 {
-                    return this.renderingTarget.Context;
+                    return target.Context;
                 }
             }
         }

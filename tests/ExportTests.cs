@@ -20,7 +20,7 @@ namespace wallstat1.Tests
 			Array.Copy(levels, mw.w_floor, levels.Length);
 		}
 
-		// Answers the first dialog that opens during `action` (the save dialog or a message box).
+		// Answers the first dialog that opens during `action` (a file dialog or a message box).
 		static string WithDialog(Action action, string saveAs)
 		{
 			string seen = null;
@@ -40,7 +40,7 @@ namespace wallstat1.Tests
 						t.Stop();
 						var name = f.Controls.OfType<Label>().First(l => l.Text == "File name:");
 						f.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - name.Top)).First().Text = saveAs;
-						f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+						f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
 					}
 				}
 			};
@@ -88,7 +88,7 @@ namespace wallstat1.Tests
 			Wall(false, 0, 0, 0, 0, 1.82, 2.8, 99999); // no multiplier: left out
 			mw.b_Inc = 1; mw.b_exist[1] = true; mw.b_ParmID[1] = 602;
 			mw.b_x1[1] = 0; mw.b_y1[1] = 0; mw.b_z1[1] = 0; mw.b_x2[1] = 3.64; mw.b_y2[1] = 0; mw.b_z2[1] = 2.8;
-			string path = Path.Combine(Path.GetTempPath(), "wexport_" + Guid.NewGuid().ToString("N") + ".xml");
+			string path = Path.Combine(Path.GetTempPath(), "wexport_" + Guid.NewGuid().ToString("N") + ".xml"), defs = Path.ChangeExtension(path, ".csv");
 			var form = new CEDXM_out();
 			try
 			{
@@ -108,21 +108,46 @@ namespace wallstat1.Tests
 				Assert.Equal(new[] { "1" }, V("耐力要素情報/耐力壁/層"));
 				Assert.Equal(new[] { double.Parse(row[1]) }, V("耐力要素情報/耐力壁/壁倍率").Select(double.Parse));
 				Assert.Equal("0,0 3640,0", ((XmlElement)xml.SelectSingleNode("//CADIF/耐力要素情報/耐力壁/線分2D")).GetAttribute("始点終点"));
+
+				// Opened again, 変更 to another definition file: its multiplier is the one written.
+				File.WriteAllText(defs, wallId + ",3.5\r\n");
+				form = new CEDXM_out();
+				Assert.Null(WithDialog(form.Show, path));
+				Assert.Null(WithDialog(form.Controls.OfType<Button>().First(b => b.Text == "変更").PerformClick, defs));
+				File.Delete(path);
+				Assert.Null(WithDialog(form.Controls.OfType<Button>().First(b => b.Text == "出力").PerformClick, path));
+				xml.Load(path);
+				Assert.Equal("3.5", xml.SelectSingleNode("//CADIF/耐力要素情報/耐力壁/壁倍率").InnerXml);
 			}
 			finally
 			{
 				form.Dispose();
 				File.Delete(path);
+				File.Delete(defs);
 			}
 		}
 
 		[Fact]
 		public void ExportWithoutDefinitionFileShowsMessage()
 		{
+			// Started from another folder, the file beside the program is still found.
 			string cwd = Environment.CurrentDirectory, empty = Path.Combine(Path.GetTempPath(), "wexport_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(empty);
 			Environment.CurrentDirectory = empty;
 			var form = new CEDXM_out();
+			try
+			{
+				Assert.Null(WithDialog(form.Show, null));
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+				form.Dispose();
+				Directory.Delete(empty);
+			}
+			string defs = Path.Combine(Application.StartupPath, "壁倍率定義.csv");
+			File.Move(defs, defs + ".off");
+			form = new CEDXM_out();
 			try
 			{
 				Assert.Equal("起動したフォルダに耐力壁定義ﾌｧｲﾙがみつかりません", WithDialog(form.Show, null));
@@ -130,9 +155,8 @@ namespace wallstat1.Tests
 			}
 			finally
 			{
-				Environment.CurrentDirectory = cwd;
+				File.Move(defs + ".off", defs);
 				form.Dispose();
-				Directory.Delete(empty);
 			}
 		}
 

@@ -74,6 +74,41 @@ namespace wallstat1.Tests
 		}
 
 		[Fact]
+		public void CadImportStartedFromAnotherFolderGivesUnknownBeamHardwareTheBeamEndDefault()
+		{
+			string cwd = Environment.CurrentDirectory, other = Path.Combine(Path.GetTempPath(), "wimport_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(other);
+			mw.CEDXM_filename = Path.Combine(other, "cad.xml");
+			const string end = "<終端3D 点=\"3640,0,2900\"><形状><コード>1</コード></形状>";   // the 2F beam on y = 0
+			File.WriteAllText(mw.CEDXM_filename, File.ReadAllText("sample_cedxm.xml").Replace(end, end + "<CEDXM金物><CEDXM金物メーカー毎の金物製品コード>XX-1</CEDXM金物メーカー毎の金物製品コード></CEDXM金物>"));
+			CEDXM.connect_N = 1; CEDXM.connect_ID[1] = "HD-15"; CEDXM.connect_Name[1] = "HD";
+			CEDXM.connect_Py[1] = 10; CEDXM.connect_Dy[1] = 2; CEDXM.connect_Pmax[1] = 15; CEDXM.connect_Dmax[1] = 7; CEDXM.connect_Pu[1] = 16; CEDXM.connect_Du[1] = 17;
+			int beamEnd = mw.last_f_SParmID2;
+			Environment.CurrentDirectory = other;
+			try
+			{
+				using (var main = new mw())
+				{
+					Assert.Null(Answer(() =>
+					{
+						main.Show();
+						mw.last_f_SParmID2 = 202;
+						var import = Application.OpenForms.OfType<CEDXM>().Single();
+						Click(import, "読込");
+						import.Dispose();
+					}));
+				}
+			}
+			finally
+			{
+				Environment.CurrentDirectory = cwd;
+				mw.last_f_SParmID2 = beamEnd;
+				Directory.Delete(other, true);
+			}
+			Assert.EndsWith(",102,201,202", File.ReadAllLines("frame1.csv")[12]);
+		}
+
+		[Fact]
 		public void WallAndBraceEndsTakeTheNodesNearTheirCorners()
 		{
 			input.init_array(10, 10);

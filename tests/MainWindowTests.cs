@@ -165,6 +165,32 @@ namespace wallstat1.Tests
 			Assert.Equal(1, mw.f_ele[21]);
 			Assert.Equal(mw.last_s_ParmID, mw.f_ParmID[21]); // the lowest level takes the sill defaults
 			Assert.Equal(21, mw.selected_N);
+
+			Get<ComboBox>("comboBox1").SelectedIndex = 1; // frame at y = 0
+			Click(0, 2.8);
+			Click(1.82, 2.8);
+			Assert.Equal(new[] { 22, 1 }, new[] { mw.f_Inc, mw.f_ele[22] });   // a beam, as in plan view
+		}
+
+		[Fact]
+		public void ModelFileRowsTakeTheirOwnEndOrderAndAreasFollowedByASectionStay()
+		{
+			Start();
+			bool areas = weight.detail;
+			string f = Path.GetTempFileName();
+			try
+			{
+				File.WriteAllText(f, "m,1,0.91\r\n0,2.8\r\n0,100\r\n[frame],1\r\n2,0,0,2.8,0,0,0,0,1,0.105,0.105,101,201,202\r\n" +
+					"[wall3],1\r\n1.82,0,2.8,0,0,0,525\r\n[area],1\r\n0,0,2.7,3.7,2.8,2.9,100\r\n[brace],0\r\n");
+				for (int n = 0; n < 2; n++)   // a second read of the same file gives the same
+				{
+					form.open_model(f);
+					Assert.Equal(new double[] { 0, 2.8, 1, 0, 202, 201 }, new double[] { mw.f_z1[1], mw.f_z2[1], mw.f_e1[1], mw.f_e2[1], mw.f_SParmID1[1], mw.f_SParmID2[1] });
+					Assert.Equal(new[] { 0, 0, 1.82, 2.8 }, new[] { mw.w3_x1[1], mw.w3_z1[1], mw.w3_x2[1], mw.w3_z2[1] });
+					Assert.True(weight.detail);
+				}
+			}
+			finally { File.Delete(f); weight.detail = areas; }
 		}
 
 		[Fact]

@@ -14,17 +14,19 @@ namespace wallstat1.Tests
 	public class MovieTests : IDisposable
 	{
 		static readonly string Data = Path.GetFullPath("../../../data/");
-		readonly bool[] flags = { on_off.Surface, on_off.Line, on_off.Panel, on_off.Plastic, on_off.Smooth, on_off.Wave };
-		readonly double d1 = on_off.d1, d2 = on_off.d2, theta = func.thetaC, phai = func.phaiC, near = func.nearZ, far = func.farZ, fov = func.fov;
+		readonly bool[] flags = { on_off.Surface, on_off.Line, on_off.Panel, on_off.Plastic, on_off.Smooth, on_off.Wave, on_off.JumpUp };
+		readonly double d1 = on_off.d1, d2 = on_off.d2, multi2 = on_off.multi2, theta = func.thetaC, phai = func.phaiC, near = func.nearZ, far = func.farZ, fov = func.fov;
 		readonly double[] cnt = (double[])func.cnt.Clone();
 		readonly List<Form> forms = new List<Form>();
+		readonly List<string> temps = new List<string>();
+		readonly int models = mw.model_number;
 
 		public MovieTests()
 		{
 			// What mw's constructor and default.ini set before result is opened.
 			on_off.Surface = on_off.Line = on_off.Panel = on_off.Plastic = true;
 			on_off.Smooth = on_off.Wave = false;
-			on_off.d1 = 0.00833; on_off.d2 = 0.03833;
+			on_off.d1 = 0.00833; on_off.d2 = 0.03833; on_off.multi2 = 10;
 			func.thetaC = -2.5; func.phaiC = 0.3; func.nearZ = 5; func.farZ = 100; func.fov = 40;
 			func.cnt = new double[] { 0, 0, 2.8 };
 		}
@@ -32,8 +34,10 @@ namespace wallstat1.Tests
 		public void Dispose()
 		{
 			foreach (Form f in forms) f.Dispose();
-			on_off.Surface = flags[0]; on_off.Line = flags[1]; on_off.Panel = flags[2]; on_off.Plastic = flags[3]; on_off.Smooth = flags[4]; on_off.Wave = flags[5];
-			on_off.d1 = d1; on_off.d2 = d2; result.now_j = 0;
+			foreach (string t in temps) File.Delete(t);
+			mw.model_number = models; mw.roof_N = 0;
+			on_off.Surface = flags[0]; on_off.Line = flags[1]; on_off.Panel = flags[2]; on_off.Plastic = flags[3]; on_off.Smooth = flags[4]; on_off.Wave = flags[5]; on_off.JumpUp = flags[6];
+			on_off.d1 = d1; on_off.d2 = d2; on_off.multi2 = multi2; result.now_j = 0;
 			func.thetaC = theta; func.phaiC = phai; func.nearZ = near; func.farZ = far; func.fov = fov; func.cnt = cnt;
 		}
 
@@ -71,12 +75,24 @@ namespace wallstat1.Tests
 			return said;
 		}
 
-		// Opens movie.trj in result and shows the movie as the user does; returns the Movie.
-		Movie Open()
+		// A copy of movie.trj whose line n (from 0) has its fields changed by `edit`.
+		string Variant(int n, Action<string[]> edit)
+		{
+			string[] lines = File.ReadAllLines(Data + "movie.trj"), fields = lines[n].Split(',');
+			edit(fields);
+			lines[n] = string.Join(",", fields);
+			string path = Path.GetTempFileName();
+			temps.Add(path);
+			File.WriteAllLines(path, lines);
+			return path;
+		}
+
+		// Opens movie.trj (or `trj`) in result and shows the movie as the user does; returns the Movie.
+		Movie Open(string trj = null)
 		{
 			var res = new result();
 			forms.Add(res);
-			Assert.Equal(new[] { "5ステップ読み込みました" }, Answer(() => Click(res, "button1_Click"), Data + "movie.trj"));
+			Assert.Equal(new[] { "5ステップ読み込みました" }, Answer(() => Click(res, "button1_Click"), trj ?? Data + "movie.trj"));
 			Click(res, "button3_Click");
 			var movie = (Movie)Get(res, "Movie");
 			forms.Add(movie);
@@ -129,22 +145,52 @@ namespace wallstat1.Tests
 		[Fact]
 		public void WallColourFollowsShearAngleBandsAndKeepsTheWorstOverTheSliderRange()
 		{
-			Movie movie = Open();
-			var bar = (HScrollBar)Get(movie, "hScrollBar1");
-			var glsControl = (Control)Get(movie, "glsControl1");
-			Assert.Equal(1, bar.Minimum);
-			Assert.Equal(5, bar.Maximum);
-			var seen = new List<string>();
-			for (int j = bar.Minimum; j <= bar.Maximum; j++)
+			Func<Movie, int, string> colours = (movie, j) =>
 			{
+				var bar = (HScrollBar)Get(movie, "hScrollBar1");
+				var glsControl = (Control)Get(movie, "glsControl1");
 				bar.Value = j;
 				Click(movie, "hScrollBar1_Scroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, j));
 				Color[] px;
 				using (var b = Movie.CaptureBufferAsBitmap(0, 0, glsControl.Width, glsControl.Height)) px = Read(b);
-				seen.Add((px.Count(Yellow) > 2000 ? "Y" : "") + (px.Count(Orange) > 2000 ? "O" : "") + (px.Count(Red) > 2000 ? "R" : ""));
-			}
+				return (px.Count(Yellow) > 2000 ? "Y" : "") + (px.Count(Orange) > 2000 ? "O" : "") + (px.Count(Red) > 2000 ? "R" : "");
+			};
+			Movie m = Open();
+			var range = (HScrollBar)Get(m, "hScrollBar1");
+			Assert.Equal(1, range.Minimum);
+			Assert.Equal(5, range.Maximum);
 			// 0 rad grey; 0.02 over d1 yellow; 0.05 over d2 orange; back to 0 stays orange; broken red.
-			Assert.Equal(new[] { "", "Y", "O", "O", "R" }, seen);
+			Assert.Equal(new[] { "", "Y", "O", "O", "R" }, Enumerable.Range(1, 5).Select(j => colours(m, j)));
+			// At step 1 the panel's lower right corner lifts 0.035: the corner angle opens by about 0.019 rad.
+			Assert.Equal("Y", colours(Open(Variant(21, f => f[2] = "0.035")), 1));
+		}
+
+		[Fact]
+		public void JumpUpColumnsAreDrawnWithoutMovingTheNodes()
+		{
+			Movie movie = Open(Variant(1, f => f[4] = "0.15"));   // node 1 starts 0.15 above the ground
+			on_off.JumpUp = true;
+			Click(movie, "hScrollBar1_Scroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, 1));
+			double z = mw.z[1];
+			var glsControl = (Control)Get(movie, "glsControl1");
+			glsControl.Refresh();
+			glsControl.Refresh();
+			Assert.Equal(z, mw.z[1]);
+		}
+
+		[Fact]
+		public void RoofOfTheSecondModelTakesItsElementIdsInThatModel()
+		{
+			var res = new result();
+			forms.Add(res);
+			string roof = Path.GetTempFileName();
+			temps.Add(roof);
+			File.WriteAllText(roof, "0,0,2.73,5,6\r\n1.82,0,2.73,6,7\r\n1.82,1.82,2.73,7,8\r\n0,1.82,2.73,8,5\r\n");
+			Answer(() => Click(res, "button1_Click"), Data + "movie.trj");
+			Answer(() => Click(res, "button4_Click"), Data + "movie.trj");   // 8 more elements, from 9
+			Answer(() => Click(res, "button5_Click"), roof);
+			Assert.Equal(new[] { 13, 14, 15, 16 }, Enumerable.Range(0, 4).Select(c => mw.roof_EleID[1, c]));
+			Assert.Equal(new[] { 14, 15, 16, 13 }, Enumerable.Range(0, 4).Select(c => mw.roof_EleID2[1, c]));
 		}
 
 		[Fact]

@@ -1073,9 +1073,9 @@ namespace wallstat1
 			openFileDialog.Title = "壁倍率定義ﾌｧｲﾙを選んでください";
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
-				// Only the path shown is updated here; wall_capacity is not called again for the
-				// newly chosen file.
+				// The newly chosen file's multipliers replace the ones read on load.
 				this.textBox2.Text = openFileDialog.FileName;
+				mw.wall_capacity(this.textBox2.Text);
 			}
 		}
 		/// <summary>
@@ -1096,11 +1096,9 @@ namespace wallstat1
 		}
 		private void CEDXM_out_Load(object sender, System.EventArgs e)
 		{
-			// The existence check uses a relative name, so it depends on the current working
-			// directory, while the path used comes from the startup folder. Multipliers are loaded
-			// only when the file is found. Otherwise the message is shown and the form stays
-			// usable without them.
-			if (!File.Exists("壁倍率定義.csv"))
+			// The file is looked for in the startup folder. Multipliers are loaded only when the
+			// file is found. Otherwise the message is shown and the form stays usable without them.
+			if (!File.Exists(Application.StartupPath + "\\壁倍率定義.csv"))
 			{
 				System.Windows.Forms.MessageBox.Show("起動したフォルダに耐力壁定義ﾌｧｲﾙがみつかりません");
 				return;

@@ -234,7 +234,7 @@ namespace wallstat1 {
 						// When the branch swaps, fields 1-3 go to end 2 and 4-6 to end 1, and
 						// element numbers and ParmIDs are swapped with them so each stays with its
 						// own end.
-						if( mw.f_z1[i] <= mw.f_z2[i] ) {
+						if( double.Parse( str_tmp[ 3] ) <= double.Parse( str_tmp[ 6] ) ) {
 							mw.f_x1[i]  = double.Parse( str_tmp[ 1] );		/* 節点1のx軸座標 */
 							mw.f_y1[i]  = double.Parse( str_tmp[ 2] );		/* 節点1のy軸座標 */
 							mw.f_z1[i]  = double.Parse( str_tmp[ 3] );		/* 節点1のz軸座標 */
@@ -272,7 +272,7 @@ namespace wallstat1 {
 					mw.w_Inc = int.Parse( str_tmp[1] );					/* 壁要素の要素数 */
 					for( i=1 ; i<=mw.w_Inc ; i++ ) {
 						str_tmp = file.ReadLine().Split( new char[]{','} );	
-						if( mw.w_z1[i] <= mw.w_z2[i] ) {  /* スカラー */
+						if( double.Parse( str_tmp[ 2] ) <= double.Parse( str_tmp[ 5] ) ) {  /* スカラー */
 
 							mw.w_x1[i]  = double.Parse( str_tmp[ 0] );	
 							mw.w_y1[i]  = double.Parse( str_tmp[ 1] );	
@@ -316,7 +316,7 @@ namespace wallstat1 {
 					for( i=1 ; i<=mw.w2_Inc ; i++ ) {
 						str_tmp = file.ReadLine().Split( new char[]{','} );	
 
-						if( mw.w2_z1[i] <= mw.w2_z2[i] ) {  /* スカラー */
+						if( double.Parse( str_tmp[ 2] ) <= double.Parse( str_tmp[ 5] ) ) {  /* スカラー */
 
 							mw.w2_x1[i]  = double.Parse( str_tmp[ 0] );	
 							mw.w2_y1[i]  = double.Parse( str_tmp[ 1] );	
@@ -360,7 +360,7 @@ namespace wallstat1 {
 					for( i=1 ; i<=mw.w3_Inc ; i++ ) {
 						str_tmp = file.ReadLine().Split( new char[]{','} );	
 
-						if( mw.w3_z1[i] <= mw.w2_z2[i] ) {  /* スカラー */
+						if( double.Parse( str_tmp[ 2] ) <= double.Parse( str_tmp[ 5] ) ) {  /* スカラー */
 							mw.w3_x1[i]  = double.Parse( str_tmp[ 0] );	
 							mw.w3_y1[i]  = double.Parse( str_tmp[ 1] );	
 							mw.w3_z1[i]  = double.Parse( str_tmp[ 2] );	
@@ -385,7 +385,7 @@ namespace wallstat1 {
 					for( i=1 ; i<=mw.b_Inc ; i++ ) {
 						str_tmp = file.ReadLine().Split( new char[]{','} );	
 
-						if( mw.b_z1[i] <= mw.b_z2[i] ) {  /* スカラー */
+						if( double.Parse( str_tmp[ 2] ) <= double.Parse( str_tmp[ 5] ) ) {  /* スカラー */
 
 							mw.b_x1[i]  = double.Parse( str_tmp[ 0] );	
 							mw.b_y1[i]  = double.Parse( str_tmp[ 1] );	
@@ -412,7 +412,7 @@ namespace wallstat1 {
 					mw.d_Inc = int.Parse( str_tmp[1] );					/* ダンパーの要素数 */
 					for( i=1 ; i<=mw.d_Inc ; i++ ) {
 						str_tmp = file.ReadLine().Split( new char[]{','} );	
-						if( mw.d_z1[i] <= mw.d_z2[i] ) {  /* スカラー */
+						if( double.Parse( str_tmp[ 2] ) <= double.Parse( str_tmp[ 5] ) ) {  /* スカラー */
 							mw.d_x1[i]  = double.Parse( str_tmp[ 0] );	
 							mw.d_y1[i]  = double.Parse( str_tmp[ 1] );	
 							mw.d_z1[i]  = double.Parse( str_tmp[ 2] );	
@@ -453,7 +453,6 @@ namespace wallstat1 {
 					}
 				}
 
-				weight.detail = false;
 				// Area rows give two corner points in fields 0-5 and a weight value in field 6.
 				if( str_tmp[0] == "[area]" ) {
 

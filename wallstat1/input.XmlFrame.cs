@@ -139,9 +139,8 @@ namespace wallstat1
                 start_y = 0;
             }
 
-            // This existence check uses the current directory, but the read below uses the startup
-            // folder. The two may differ.
-            if (!File.Exists("parm.csv"))
+            // The existence check and the read below both use the startup folder.
+            if (!File.Exists(Application.StartupPath + "\\parm.csv"))
             {
                 //開くファイルが存在しない時
                 MessageBox.Show("起動したフォルダにparm.csvがみつかりません");
@@ -416,8 +415,7 @@ namespace wallstat1
                                 mw.Side_ParmID[mw.EleInc] = mw.last_c_SParmID2;
                             }
                             mw.ParmID[mw.SprInc] = mw.last_c_ParmID;
-                            // The upper end falls back to last_c_SParmID1, not SParmID2.
-                            if (mw.Side_ParmID[mw.EleInc] == 0) mw.Side_ParmID[mw.EleInc] = mw.last_c_SParmID1;
+                            if (mw.Side_ParmID[mw.EleInc] == 0) mw.Side_ParmID[mw.EleInc] = mw.last_c_SParmID2;
                             unit_id++;
                         }
                     }
@@ -727,7 +725,7 @@ namespace wallstat1
                                     mw.Side_ParmID[mw.EleInc] = mw.last_f_SParmID2;
                                 }
 
-                                if (mw.Side_ParmID[mw.EleInc] == 0) mw.Side_ParmID[mw.EleInc] = mw.last_c_SParmID1;
+                                if (mw.Side_ParmID[mw.EleInc] == 0) mw.Side_ParmID[mw.EleInc] = mw.last_f_SParmID2;
 
                                 // Beams use the beam default parameter for the spring, and typ 10
                                 // as columns do.

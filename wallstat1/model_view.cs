@@ -659,8 +659,8 @@ namespace wallstat1
                     // π/2, so the deviation is 0. If li or lj is zero the quotient is not finite,
                     // Acos returns NaN, every comparison with it is false, and the panel falls
                     // through to the lowest damage colour.
-                    double lig = (mw.x[mw.S_j[v + 1]] - mw.x[mw.S_i[v]]) * (mw.x[mw.S_i[v + 1]] - mw.x[mw.S_i[v]]) + (mw.y[mw.S_j[v + 1]] - mw.y[mw.S_i[v]]) * (mw.y[mw.S_i[v + 1]] - mw.y[mw.S_i[v]]) + (mw.z[mw.S_j[v + 1]] - mw.z[mw.S_i[v]]) * (mw.z[mw.S_i[v]] - mw.z[mw.S_i[v]]);
-                    double li = Math.Sqrt((mw.x[mw.S_i[v + 1]] - mw.x[mw.S_i[v]]) * (mw.x[mw.S_i[v + 1]] - mw.x[mw.S_i[v]]) + (mw.y[mw.S_i[v + 1]] - mw.y[mw.S_i[v]]) * (mw.y[mw.S_i[v + 1]] - mw.y[mw.S_i[v]]) + (mw.z[mw.S_i[v + 1]] - mw.z[mw.S_i[v]]) * (mw.z[mw.S_i[v]] - mw.z[mw.S_i[v]]));
+                    double lig = (mw.x[mw.S_j[v + 1]] - mw.x[mw.S_i[v]]) * (mw.x[mw.S_i[v + 1]] - mw.x[mw.S_i[v]]) + (mw.y[mw.S_j[v + 1]] - mw.y[mw.S_i[v]]) * (mw.y[mw.S_i[v + 1]] - mw.y[mw.S_i[v]]) + (mw.z[mw.S_j[v + 1]] - mw.z[mw.S_i[v]]) * (mw.z[mw.S_i[v + 1]] - mw.z[mw.S_i[v]]);
+                    double li = Math.Sqrt((mw.x[mw.S_i[v + 1]] - mw.x[mw.S_i[v]]) * (mw.x[mw.S_i[v + 1]] - mw.x[mw.S_i[v]]) + (mw.y[mw.S_i[v + 1]] - mw.y[mw.S_i[v]]) * (mw.y[mw.S_i[v + 1]] - mw.y[mw.S_i[v]]) + (mw.z[mw.S_i[v + 1]] - mw.z[mw.S_i[v]]) * (mw.z[mw.S_i[v + 1]] - mw.z[mw.S_i[v]]));
                     double lj = Math.Sqrt((mw.x[mw.S_j[v + 1]] - mw.x[mw.S_i[v]]) * (mw.x[mw.S_j[v + 1]] - mw.x[mw.S_i[v]]) + (mw.y[mw.S_j[v + 1]] - mw.y[mw.S_i[v]]) * (mw.y[mw.S_j[v + 1]] - mw.y[mw.S_i[v]]) + (mw.z[mw.S_j[v + 1]] - mw.z[mw.S_i[v]]) * (mw.z[mw.S_j[v + 1]] - mw.z[mw.S_i[v]]));
 
                     //-------------------
@@ -1019,8 +1019,9 @@ namespace wallstat1
                         lx = 0; mx = 0; nx = 1; ly = 1; my = 0; ny = 0; lz = 0; mz = 1; nz = 0;
                         b = 0.2; h = 0.2;
 
-                        // Without relative mode the ground offset is scaled by multi2. These
-                        // writes change mw.z itself, not a local copy.
+                        // Without relative mode the ground offset is scaled by multi2. mw.z is
+                        // shifted only while the column is drawn, and put back after it.
+                        double z0 = mw.z[v];
                         if (on_off.Relative == false)
                         {
                             mw.z[v] = mw.z[v] - mw.GL_z[0] + mw.GL_z[0] / on_off.multi2;
@@ -1114,6 +1115,7 @@ namespace wallstat1
                         GL.Vertex3(mw.x[v] - b, mw.y[v] - h, mw.GL_z[0]);
 
                         GL.End();
+                        mw.z[v] = z0;
                     }
 
                 }//--end of u-bar jump

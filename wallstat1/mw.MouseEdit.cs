@@ -962,10 +962,11 @@ namespace wallstat1
                                         f_x2[f_Inc] = last_sx_tmp;
                                         f_z2[f_Inc] = last_sy_tmp;
                                         f_y2[f_Inc] = view_y;
-                                        // f_ele is set from the Z comparison: 2 when both ends
-                                        // share a Z, otherwise 1. The section defaults below are
-                                        // chosen by the selected tool instead.
-                                        if (f_z1[f_Inc] == f_z2[f_Inc]) f_ele[f_Inc] = 2; else f_ele[f_Inc] = 1;
+                                        // f_ele is set from the Z comparison: 1 (beam) when both
+                                        // ends share a Z, otherwise 2 (column), as in plan view.
+                                        // The section defaults below are chosen by the selected
+                                        // tool instead.
+                                        if (f_z1[f_Inc] == f_z2[f_Inc]) f_ele[f_Inc] = 1; else f_ele[f_Inc] = 2;
                                         // The zero-length test uses the X-Z length, since Y is the
                                         // same for both ends.
                                         if ((f_x1[f_Inc] - f_x2[f_Inc]) * (f_x1[f_Inc] - f_x2[f_Inc]) + (f_z1[f_Inc] - f_z2[f_Inc]) * (f_z1[f_Inc] - f_z2[f_Inc]) > 0.0001)
@@ -1424,7 +1425,7 @@ namespace wallstat1
                                         f_y2[f_Inc] = last_sx_tmp;
                                         f_z2[f_Inc] = last_sy_tmp;
                                         f_x2[f_Inc] = view_x;
-                                        if (f_z1[f_Inc] == f_z2[f_Inc]) f_ele[f_Inc] = 2; else f_ele[f_Inc] = 1;
+                                        if (f_z1[f_Inc] == f_z2[f_Inc]) f_ele[f_Inc] = 1; else f_ele[f_Inc] = 2;
                                         if ((f_y1[f_Inc] - f_y2[f_Inc]) * (f_y1[f_Inc] - f_y2[f_Inc]) + (f_z1[f_Inc] - f_z2[f_Inc]) * (f_z1[f_Inc] - f_z2[f_Inc]) > 0.0001)
                                         {
                                             if (element == elem.column)

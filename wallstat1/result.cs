@@ -32,6 +32,9 @@ namespace wallstat1
       private System.Windows.Forms.GroupBox groupBox2;
 
       Movie Movie = new Movie();
+      // The first model's element count, kept by input_func; the second model's roof file gives
+      // its element IDs in that model's own numbering, so they are offset by it.
+      int EleInc_old;
 
       /// <summary>
       /// Ground-position bounds from the last trajectory read in button1_Click. Gx1/Gy1/Gz1 hold
@@ -724,7 +727,7 @@ namespace wallstat1
 
          if (dlg.ShowDialog() == DialogResult.OK)          
          {
-            func_roof( 0,0,0,dlg.FileName) ;
+            func_roof( 0,0,0,dlg.FileName,0) ;
          } 
       }
 
@@ -805,7 +808,7 @@ namespace wallstat1
 
          if (dlg.ShowDialog() == DialogResult.OK)          
          {
-            func_roof( System.Double.Parse(x1.Text),System.Double.Parse(y1.Text),0.0,dlg.FileName) ;
+            func_roof( System.Double.Parse(x1.Text),System.Double.Parse(y1.Text),0.0,dlg.FileName,EleInc_old) ;
          }
       }
 
@@ -829,6 +832,7 @@ namespace wallstat1
          // can be offset by it. For example, with 300 existing elements, file element 5 becomes
          // element 305.
          int EleInc = mw.EleInc;                              //2009.7.19追加
+         EleInc_old = EleInc;
 
          // Must be saved before SprInc grows, so the loops know where the new springs start.
          mw.SprInc_old = mw.SprInc;
@@ -1151,7 +1155,7 @@ namespace wallstat1
       /// blocks, each a point count followed by that many x,y,z lines. Any other file is read as
       /// groups of four point lines, each line x,y,z with optional two element IDs and a file name.
       /// </summary>
-      private void func_roof(double dis_x,double dis_y,double deg, String roof_text)        {
+      private void func_roof(double dis_x,double dis_y,double deg, String roof_text, int EleInc)        {
          String[] stArray = new string[50];
          int j=0;
          int i;
@@ -1212,8 +1216,8 @@ namespace wallstat1
            mw.roof_y[mw.roof_N,0]= float.Parse(stArray[0])*(float)Math.Sin(deg)+float.Parse(stArray[1])*(float)Math.Cos(deg)+(float)dis_y;
            mw.roof_z[mw.roof_N,0]= (float)double.Parse(stArray[2]);
            // With only x,y,z on the line, the nearest element is used for both IDs. With columns 3
-           // and 4 present, those element numbers are used as they stand, without the offset
-           // input_func applies.
+           // and 4 present, those element numbers are offset by EleInc, as input_func offsets the
+           // model's own.
            if(stArray.Length < 4)
            {
             kyori  = 100;
@@ -1231,8 +1235,8 @@ namespace wallstat1
            }
            else
            {
-             mw.roof_EleID[mw.roof_N,0]=Int32.Parse(stArray[3]);
-             mw.roof_EleID2[mw.roof_N,0]=Int32.Parse(stArray[4]);
+             mw.roof_EleID[mw.roof_N,0]=Int32.Parse(stArray[3]) + EleInc;
+             mw.roof_EleID2[mw.roof_N,0]=Int32.Parse(stArray[4]) + EleInc;
            }
            // A sixth column sets roof_file for the whole group. A later line in the group that has
            // one overwrites it.
@@ -1263,8 +1267,8 @@ namespace wallstat1
            }
            else
            {
-             mw.roof_EleID[mw.roof_N,1]=Int32.Parse(stArray[3]);
-             mw.roof_EleID2[mw.roof_N,1]=Int32.Parse(stArray[4]);
+             mw.roof_EleID[mw.roof_N,1]=Int32.Parse(stArray[3]) + EleInc;
+             mw.roof_EleID2[mw.roof_N,1]=Int32.Parse(stArray[4]) + EleInc;
            }
            if(stArray.Length > 5)
            {
@@ -1293,8 +1297,8 @@ namespace wallstat1
            }
            else
            {
-             mw.roof_EleID[mw.roof_N,2]=Int32.Parse(stArray[3]);
-             mw.roof_EleID2[mw.roof_N,2]=Int32.Parse(stArray[4]);
+             mw.roof_EleID[mw.roof_N,2]=Int32.Parse(stArray[3]) + EleInc;
+             mw.roof_EleID2[mw.roof_N,2]=Int32.Parse(stArray[4]) + EleInc;
            }
            if(stArray.Length > 5)
            {
@@ -1323,8 +1327,8 @@ namespace wallstat1
            }
            else
            {
-             mw.roof_EleID[mw.roof_N,3]=Int32.Parse(stArray[3]);
-             mw.roof_EleID2[mw.roof_N,3]=Int32.Parse(stArray[4]);
+             mw.roof_EleID[mw.roof_N,3]=Int32.Parse(stArray[3]) + EleInc;
+             mw.roof_EleID2[mw.roof_N,3]=Int32.Parse(stArray[4]) + EleInc;
            }
            if(stArray.Length > 5)
            {

@@ -145,6 +145,7 @@ namespace GLSharp
         public static MmError JoyGetPosEx(uint id, ref JoyInfoEx info) { return MmError.NoDriver; }
         public static MmError JoyGetDevCaps(uint id, ref JoyCaps caps, int size) { return MmError.NoDriver; }
         public static MmError JoyGetThreshold(uint id, ref uint threshold) { return MmError.NoDriver; }
+        public static MmError JoySetThreshold(uint id, uint threshold) { return MmError.NoDriver; }
         public static MmError JoySetCapture(IntPtr hWnd, uint id, uint period, bool changed) { return MmError.NoDriver; }
         public static MmError JoyReleaseCapture(uint id) { return MmError.NoDriver; }
 
