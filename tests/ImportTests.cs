@@ -47,12 +47,18 @@ namespace wallstat1.Tests
 
 		static void Click(Form form, string text) => form.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
 
+		// The import's hardware table with one row, HD-15.
+		static void HardwareTable()
+		{
+			CEDXM.connect_N = 1; CEDXM.connect_ID[1] = "HD-15"; CEDXM.connect_Name[1] = "HD";
+			CEDXM.connect_Py[1] = 10; CEDXM.connect_Dy[1] = 2; CEDXM.connect_Pmax[1] = 15; CEDXM.connect_Dmax[1] = 7; CEDXM.connect_Pu[1] = 16; CEDXM.connect_Du[1] = 17;
+		}
+
 		[Fact]
 		public void StartingWithCadFileImportsItIntoThePlan()
 		{
 			mw.CEDXM_filename = "sample_cedxm.xml";
-			CEDXM.connect_N = 1; CEDXM.connect_ID[1] = "HD-15"; CEDXM.connect_Name[1] = "HD";
-			CEDXM.connect_Py[1] = 10; CEDXM.connect_Dy[1] = 2; CEDXM.connect_Pmax[1] = 15; CEDXM.connect_Dmax[1] = 7; CEDXM.connect_Pu[1] = 16; CEDXM.connect_Du[1] = 17;
+			HardwareTable();
 			using (var main = new mw())
 			{
 				main.Show();
@@ -81,8 +87,7 @@ namespace wallstat1.Tests
 			mw.CEDXM_filename = Path.Combine(other, "cad.xml");
 			const string end = "<終端3D 点=\"3640,0,2900\"><形状><コード>1</コード></形状>";   // the 2F beam on y = 0
 			File.WriteAllText(mw.CEDXM_filename, File.ReadAllText("sample_cedxm.xml").Replace(end, end + "<CEDXM金物><CEDXM金物メーカー毎の金物製品コード>XX-1</CEDXM金物メーカー毎の金物製品コード></CEDXM金物>"));
-			CEDXM.connect_N = 1; CEDXM.connect_ID[1] = "HD-15"; CEDXM.connect_Name[1] = "HD";
-			CEDXM.connect_Py[1] = 10; CEDXM.connect_Dy[1] = 2; CEDXM.connect_Pmax[1] = 15; CEDXM.connect_Dmax[1] = 7; CEDXM.connect_Pu[1] = 16; CEDXM.connect_Du[1] = 17;
+			HardwareTable();
 			int beamEnd = mw.last_f_SParmID2;
 			Environment.CurrentDirectory = other;
 			try
